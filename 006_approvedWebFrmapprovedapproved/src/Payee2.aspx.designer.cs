@@ -1,0 +1,25 @@
+namespace approved.Web.Frmapproved_approved
+{
+    public partial class Payee2
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Button btnReturnSelectData;
+        protected global::System.Web.UI.WebControls.Button btnGVselectAdd;
+        protected global::System.Web.UI.WebControls.Button btnRemove;
+        protected global::System.Web.UI.WebControls.Button btnClear;
+        protected global::System.Web.UI.WebControls.ListBox LSBPayeeItem;
+        protected global::System.Web.UI.WebControls.TextBox txtReturnData;
+        protected global::System.Web.UI.WebControls.TextBox txtMessage;
+        protected global::System.Web.UI.WebControls.Panel pnlSearch;
+        protected global::System.Web.UI.WebControls.TextBox txttsbPayeeNo;
+        protected global::System.Web.UI.WebControls.TextBox txttsbPayeeName;
+        protected global::System.Web.UI.WebControls.DropDownList ddltsbPayeeRole;
+        protected global::System.Web.UI.WebControls.DropDownList ddlCity;
+        protected global::System.Web.UI.WebControls.DropDownList ddltsbPayeeGroupName;
+        protected global::System.Web.UI.WebControls.Button btnSearch;
+        protected global::System.Web.UI.WebControls.Button btnSearch2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdfMenuID;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+        protected global::System.Web.UI.WebControls.Panel divPagination;
+    }
+}
