@@ -81,7 +81,7 @@ namespace approved.Biz
         }
 
         //--UpdateActVisa2AdjustMoney
-        public void UpdateActVisa2AdjustMoney(int tmptsbYear, int tmptsbApplyNo, int tmptsbApplySeq, int tmptsbDecideSeq, int tmpacvPassAdjustMoney, Boolean tmpIsBalanceRelease, Int32? acmNo1)
+        public void UpdateActVisa2AdjustMoney(int tmptsbYear, int tmptsbApplyNo, int tmptsbApplySeq, int tmptsbDecideSeq, int tmpacvPassAdjustMoney, Boolean tmpIsBalanceRelease, Int32? acmNo1 = null)
         {
             // tmpIsBalanceRelease and the nullable acmNo1 are passed through as given; a null
             // acmNo1 reaches approved03 unchanged.

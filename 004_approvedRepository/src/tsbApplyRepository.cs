@@ -3,6 +3,7 @@ using System.Linq;
 using Core.Repository;
 using Core.Domain;
 using approved.Interface;
+using approved.Interface.Repository;
 using approved.Domain;
 using MyLibrary;
 
@@ -13,7 +14,7 @@ namespace approved.Repository
     /// <summary>
     /// 核定專案檔 Repository 資料倉儲
     /// </summary>
-    public class tsbApplyRepository : GenericADORepository<tsbApply>, IDisposable
+    public class tsbApplyRepository : GenericADORepository<tsbApply>, ItsbApplyRepository, IDisposable
     {
         #region -------------------- 建構(式/元) Constructor --------------------
 

@@ -331,7 +331,7 @@ namespace approved.Service
                 if (pSearchValue.ContainsKey(KeyUp) 
                     && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
                 {
-                    iWhere += "AND A.DtsbPlanCode LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbPlanCode LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
                 }
                 KeyUp = "tsbBgtYear";
                 if (pSearchValue.ContainsKey(KeyUp) 

@@ -1,17 +1,20 @@
-using AutoMapper;
 using approved.Domain;
 using approved.Domain.DTOs;
+using AutoMapper;
 
 namespace approved.Interface.AutoMapperProfile
 {
+    /// <summary>
+    /// Registers both mapping directions so either form converts to the other.
+    /// </summary>
     public class tsbApplyProfile : Profile
     {
-        protected override void Configure()
+        public tsbApplyProfile()
         {
             // Two one-way maps: entity to DTO and DTO back to entity, matched by member name.
-            AutoMapper.Mapper.CreateMap<tsbApply, tsbApplyDTO>();
-            AutoMapper.Mapper.CreateMap<tsbApplyDTO, tsbApply>();
-
+            CreateMap<tsbApply, tsbApplyDTO>();
+            // Without this reverse map, converting the DTO back to tsbApply fails.
+            CreateMap<tsbApplyDTO, tsbApply>();
         }
     }
 }
