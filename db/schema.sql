@@ -331,3 +331,63 @@ CREATE TABLE codDepartName (
   dptName nvarchar(50) NULL,
   PRIMARY KEY (dptCode)
 );
+
+-- ==== Modify modules (codOutlayCodeT, codBgtOriginT, codAccKindNameT, codBizNameT, shareFunction01, DB.LSBAct stand-in) ====
+-- Outlay codes by code version (year); oulKind 0 一般 / 1 補助 / 2 委辦 (shareFunction01.OutlayCodeKindEnum); oulBgtDepCode empty = every unit.
+CREATE TABLE codOutlayCode (
+  codCodeVer int NOT NULL,
+  oulOutlayCode varchar(20) NOT NULL,
+  oulOutlayName varchar(100) NULL,
+  oulKind int NOT NULL DEFAULT 0,
+  oulBgtDepCode varchar(20) NULL,
+  PRIMARY KEY (codCodeVer, oulOutlayCode)
+);
+
+CREATE TABLE codBgtOrigin (
+  orgCode varchar(10) NOT NULL,
+  orgName varchar(100) NULL,
+  PRIMARY KEY (orgCode)
+);
+
+CREATE TABLE codAccKindName (
+  accKind varchar(10) NOT NULL,
+  accKindName varchar(100) NULL,
+  PRIMARY KEY (accKind)
+);
+
+CREATE TABLE codBizName (
+  codCodeVer int NOT NULL,
+  BizCode varchar(20) NOT NULL,
+  BizName varchar(100) NULL,
+  PRIMARY KEY (codCodeVer, BizCode)
+);
+
+-- Pre-payments (預撥) and payments (核銷) of a decision: a decision that has any may not be deleted.
+CREATE TABLE tsbPrePay (
+  tsbYear int NOT NULL,
+  tsbApplyNo int NOT NULL,
+  tsbDecideNo int NOT NULL,
+  tsbPrePayNo int NOT NULL,
+  tsbPrePayDate datetime NULL,
+  tsbMoney decimal(19,4) NULL,
+  PRIMARY KEY (tsbYear, tsbApplyNo, tsbDecideNo, tsbPrePayNo)
+);
+
+CREATE TABLE tsbPay (
+  tsbYear int NOT NULL,
+  tsbApplyNo int NOT NULL,
+  tsbDecideNo int NOT NULL,
+  tsbPayNo int NOT NULL,
+  tsbPayDate datetime NULL,
+  tsbMoney decimal(19,4) NULL,
+  PRIMARY KEY (tsbYear, tsbApplyNo, tsbDecideNo, tsbPayNo)
+);
+
+-- The accounting system's budget allotted per year, month and outlay code (DB.LSBAct.DAT.CheckBudget stand-in).
+CREATE TABLE actBudget (
+  abgYear int NOT NULL,
+  abgMonth int NOT NULL,
+  abgOutlayCode varchar(20) NOT NULL,
+  abgMoney decimal(19,4) NULL,
+  PRIMARY KEY (abgYear, abgMonth, abgOutlayCode)
+);

@@ -7,7 +7,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using approved.Interface.Service;
-using approved.Biz.Service;
+using approved.Service;
 using approved.Domain.DTOs;
 using shareFunction01;
 using System.Text.RegularExpressions;
@@ -47,11 +47,11 @@ namespace approved.Web.Frmapproved_approved
         protected GridView GridView1;
         protected Panel divPagination;
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ItsbApplyService _ApprovedtsbApplyService { get; set; }
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public codPlanCodeT.Interface.Service.IcodPlanCodeService _codePlanCodeService { get; set; }
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public codDepartNameT.Interface.Service.IcodDepartNameService _codDepartNameService { get; set; }
 
         private IEnumerable<tsbApplyDTO> _ApprovedtsbApply;
@@ -282,7 +282,7 @@ namespace approved.Web.Frmapproved_approved
                 ddlDtsbPassFlag.SelectedIndex = 0;
                 ddltsbMarkDate.SelectedIndex = 0;
                 SearchValue["tsbMarkDate"] = "";
-                SearchValue["tsbPassFlag"] = "";
+                SearchValue["DtsbPassFlag"] = "";
                 PageBar.PageIndex = 0;
                 PageBar.SelectedIndex = 0;
             }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ajax02.aspx.cs" Inherits="approved.Web.Frmapproved_approved.ajax02" %>

@@ -1,0 +1,15 @@
+using System;
+
+namespace codDepartNameT.Domain.DTOs
+{
+    /// <summary>
+    /// 單位名稱 (codDepartName)
+    /// </summary>
+    [Serializable]
+    public class codDepartNameDTO
+    {
+        public string dptCode { get; set; }
+
+        public string dptName { get; set; }
+    }
+}

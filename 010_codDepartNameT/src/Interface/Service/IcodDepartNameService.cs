@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using codDepartNameT.Domain.DTOs;
+
+namespace codDepartNameT.Interface.Service
+{
+    public interface IcodDepartNameService
+    {
+        IEnumerable<codDepartNameDTO> SelectAllData();
+    }
+}

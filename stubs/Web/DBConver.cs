@@ -1,0 +1,27 @@
+// Stand-in for the organisation library's DBConver (global namespace: database value conversions and error text).
+using System;
+
+public static partial class DBConver
+{
+    /// <summary>轉 short，空值或無法轉換為 0</summary>
+    public static short ToShort(object pValue)
+    {
+        short ret;
+        return short.TryParse(Convert.ToString(pValue).Trim(), out ret) ? ret : (short)0;
+    }
+
+    /// <summary>轉 int，空值或無法轉換為 0</summary>
+    public static int ToInt(object pValue)
+    {
+        if (pValue == null || pValue is DBNull)
+            return 0;
+        decimal ret;
+        return decimal.TryParse(Convert.ToString(pValue).Trim(), out ret) ? (int)ret : 0;
+    }
+
+    /// <summary>錯誤訊息轉成可顯示的文字 (一行一段)</summary>
+    public static string ToErrorMsg(string pMessage)
+    {
+        return (pMessage ?? "").Replace("\r\n", "\n").Trim();
+    }
+}

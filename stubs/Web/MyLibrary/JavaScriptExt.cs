@@ -1,0 +1,18 @@
+// Stand-in for the organisation library MyLibrary.JavaScriptExt (client alerts registered on the current page).
+using System;
+using System.Web;
+using System.Web.UI;
+
+namespace MyLibrary
+{
+    public static partial class JavaScriptExt
+    {
+        /// <summary>頁面載入後顯示訊息</summary>
+        public static void Alert(string pMessage)
+        {
+            Page page = HttpContext.Current.CurrentHandler as Page;
+            page.ClientScript.RegisterStartupScript(typeof(JavaScriptExt), "alert" + Guid.NewGuid().ToString("N"),
+                "alert(" + ToolsFun.WebMsgFun.JsString(pMessage) + ");", true);
+        }
+    }
+}
