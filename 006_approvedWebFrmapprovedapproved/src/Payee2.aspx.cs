@@ -7,7 +7,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Microsoft.Practices.Unity;
+using Unity;
 // 這是 Service 意謂要引用 tsbCityT 且是介面
 // Data 則是底層
 using tsbCityT.Interface.Service;

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using MyLibrary;
+using tsbPayeeRoleT.Domain.DTOs;
+using tsbPayeeRoleT.Interface.Service;
+
+namespace tsbPayeeRoleT.Service
+{
+    public class tsbPayeeRoleService : ItsbPayeeRoleService
+    {
+        /// <summary>
+        /// 取得全部對象類別
+        /// </summary>
+        public IEnumerable<tsbPayeeRoleDTO> SelectAllData()
+        {
+            DataTable DT = DataBaseExt.SelectQueryData("SELECT tsbPayeeRoleNo, tsbPayeeRoleName FROM tsbPayeeRole ORDER BY tsbPayeeRoleNo", new SqlParameter[0]);
+            return shareFunction01.DataToEntity.ToList<tsbPayeeRoleDTO>(DT);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using tsbPayeeGroupNameT.Domain.DTOs;
+
+namespace tsbPayeeGroupNameT.Interface.Service
+{
+    public interface ItsbPayeeGroupNameService
+    {
+        IEnumerable<tsbPayeeGroupNameDTO> SelectAllData();
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using MyLibrary;
+using tsbPayeeGroupNameT.Domain.DTOs;
+using tsbPayeeGroupNameT.Interface.Service;
+
+namespace tsbPayeeGroupNameT.Service
+{
+    public class tsbPayeeGroupNameService : ItsbPayeeGroupNameService
+    {
+        /// <summary>
+        /// 取得全部對象群組
+        /// </summary>
+        public IEnumerable<tsbPayeeGroupNameDTO> SelectAllData()
+        {
+            DataTable DT = DataBaseExt.SelectQueryData("SELECT tsbPayeeGroupNo, tsbPayeeGroupName FROM tsbPayeeGroupName ORDER BY tsbPayeeGroupNo", new SqlParameter[0]);
+            return shareFunction01.DataToEntity.ToList<tsbPayeeGroupNameDTO>(DT);
+        }
+    }
+}
