@@ -81,7 +81,7 @@ namespace approved.Tests
                 Assert.Contains("Modify.aspx?MenuID=M01&amp;FormStatus=1&amp;Keys=%7b%22tsbYear%22%3a115%2c%22tsbApplyNo%22%3a7%2c%22tsbDecideNo%22%3a0%7d\">新增", added);
                 Assert.DoesNotContain("FormStatus=2", added);
                 Assert.Contains("FormStatus=2&amp;" + keys + "\">修改", decided);
-                Assert.Contains("FormStatus=0&amp;" + keys + "\">檢視", decided);
+                Assert.Contains("FormStatus=3&amp;" + keys + "\">檢視", decided);
                 Assert.Contains("FormStatus=3&amp;formStatus1=Delete&amp;" + keys + "\">刪除", decided);
                 Assert.DoesNotContain("新增", decided);
             }

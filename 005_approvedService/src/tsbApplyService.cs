@@ -11,7 +11,7 @@ using AutoMapper;
 
 namespace approved.Service
 {
-    public class tsbApplyService : ItsbApplyService
+    public class tsbApplyService : ItsbApplyService, tsbApplyT.Interface.Service.ItsbApplyService
     {
         private ItsbApplyRepository _tsbApplyRepository;
 

@@ -1,6 +1,6 @@
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -689,7 +689,7 @@ namespace approved.Web.Frmapproved_approved
                             #region 啟用未建TRIGGER加值就要先拿掉，避免重複複製
                             if (tmpIsUseTriggerCopy.Equals("0"))
                             {
-                                AutoMapper.Mapper.CreateMap<tsbDecideDtlDTO, shareFunction01.tsbDecideDtlDTO>(); 
+                                // 對應定義於 shareFunction01.AutoMapperProfile.tsbDecideDtlProfile (啟動時註冊)
                                 List<shareFunction01.tsbDecideDtlDTO> tmpSDCAA = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
                                 foreach (shareFunction01.tsbDecideDtlDTO fileID7 in tmpSDCAA)
                                 {
@@ -978,7 +978,7 @@ namespace approved.Web.Frmapproved_approved
                             #region 啟用未建TRIGGER加值
                             if (tmpIsUseTriggerCopy.Equals("0"))
                             {
-                                AutoMapper.Mapper.CreateMap<tsbDecideDtlDTO, shareFunction01.tsbDecideDtlDTO>();
+                                // 對應定義於 shareFunction01.AutoMapperProfile.tsbDecideDtlProfile (啟動時註冊)
                                 List<shareFunction01.tsbDecideDtlDTO> tmpSDCAA = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
                                 foreach (shareFunction01.tsbDecideDtlDTO fileID7 in tmpSDCAA)
                                 {

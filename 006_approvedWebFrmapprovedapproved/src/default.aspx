@@ -1,12 +1,13 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="default.aspx.cs" Inherits="approved.Web.Frmapproved_approved.Default" %>
 <script runat="server">
     // 開啟核定維護畫面 (Modify.aspx) 的網址：Keys 為案件鍵值 JSON
-    protected string ModifyUrl(object pItem, PageFormStatus pStatus)
+    // 檢視 is 刪除模式 without formStatus1=Delete, as Modify.aspx tells them apart
+    protected string ModifyUrl(object pItem, PageFormStatus pStatus, bool pDelete = false)
     {
         approved.Domain.DTOs.tsbApplyDTO dto = (approved.Domain.DTOs.tsbApplyDTO)pItem;
         string keys = Newtonsoft.Json.JsonConvert.SerializeObject(new { dto.tsbYear, dto.tsbApplyNo, dto.tsbDecideNo });
         return HttpUtility.HtmlAttributeEncode("Modify.aspx?MenuID=" + Server.UrlEncode(hdfMenuID.Value) + "&FormStatus=" + (int)pStatus
-            + (pStatus == PageFormStatus.刪除模式 ? "&formStatus1=Delete" : "") + "&Keys=" + Server.UrlEncode(keys));
+            + (pDelete ? "&formStatus1=Delete" : "") + "&Keys=" + Server.UrlEncode(keys));
     }
 </script>
 <!DOCTYPE html>
@@ -79,8 +80,8 @@
                         </asp:PlaceHolder>
                         <asp:PlaceHolder runat="server" Visible='<%# (int)Eval("tsbDecideNo") != 0 %>'>
                             <a class="modify" href="<%# ModifyUrl(Container.DataItem, PageFormStatus.修改模式) %>">修改</a>
-                            <a class="modify" href="<%# ModifyUrl(Container.DataItem, PageFormStatus.檢視模式) %>">檢視</a>
-                            <a class="modify" href="<%# ModifyUrl(Container.DataItem, PageFormStatus.刪除模式) %>">刪除</a>
+                            <a class="modify" href="<%# ModifyUrl(Container.DataItem, PageFormStatus.刪除模式) %>">檢視</a>
+                            <a class="modify" href="<%# ModifyUrl(Container.DataItem, PageFormStatus.刪除模式, true) %>">刪除</a>
                         </asp:PlaceHolder>
                     </ItemTemplate>
                 </asp:TemplateField>

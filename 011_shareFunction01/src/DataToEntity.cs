@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Reflection;
 
 namespace shareFunction01
 {
@@ -15,31 +13,7 @@ namespace shareFunction01
         /// </summary>
         public static List<T> ToList<T>(DataTable pTable) where T : new()
         {
-            List<T> ret = new List<T>();
-            Dictionary<int, PropertyInfo> props = new Dictionary<int, PropertyInfo>();
-            foreach (DataColumn col in pTable.Columns)
-            {
-                PropertyInfo prop = typeof(T).GetProperty(col.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                if (prop != null && prop.CanWrite)
-                    props[col.Ordinal] = prop;
-            }
-            foreach (DataRow row in pTable.Rows)
-            {
-                T item = new T();
-                foreach (KeyValuePair<int, PropertyInfo> prop in props)
-                {
-                    object value = row[prop.Key];
-                    Type type = Nullable.GetUnderlyingType(prop.Value.PropertyType) ?? prop.Value.PropertyType;
-                    if (value == DBNull.Value)
-                        value = null;
-                    else if (!type.IsInstanceOfType(value))
-                        value = Convert.ChangeType(value, type);
-                    if (value != null || !prop.Value.PropertyType.IsValueType || Nullable.GetUnderlyingType(prop.Value.PropertyType) != null)
-                        prop.Value.SetValue(item, value, null);
-                }
-                ret.Add(item);
-            }
-            return ret;
+            return Core.Domain.EntityMapper.ToList<T>(pTable);
         }
     }
 }

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using tsbPayeeT.Domain.DTOs;
+
+namespace tsbPayeeT.Interface.Service
+{
+    public interface ItsbPayeeService
+    {
+        IEnumerable<tsbPayeeDTO> SelectAllData();
+    }
+}
