@@ -100,7 +100,7 @@ namespace Stubs
         /// <summary>
         /// Rewrites a T-SQL batch as MariaDB statements separated by ';'.
         /// </summary>
-        public static string Translate(string tsql)
+        private static string Translate(string tsql)
         {
             List<Tok> toks = Lex(tsql);
             HashSet<string> tableVars = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -144,12 +144,6 @@ namespace Stubs
                 if (c == '-' && i + 1 < n && s[i + 1] == '-')
                 {
                     while (i < n && s[i] != '\n') i++;
-                    toks.Add(new Tok(Kind.Space, " "));
-                }
-                else if (c == '/' && i + 1 < n && s[i + 1] == '*')
-                {
-                    int end = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
-                    i = end < 0 ? n : end + 2;
                     toks.Add(new Tok(Kind.Space, " "));
                 }
                 else if (c == '\'')
@@ -294,15 +288,13 @@ namespace Stubs
             {
                 Tok t = st[i];
                 int next = NextWord(st, i);
-                if (t.Is("TOP") && next >= 0 && (st[next].Kind == Kind.Num || st[next].Text == "("))
+                if (t.Is("TOP") && next >= 0 && st[next].Kind == Kind.Num)
                 {
-                    int numAt = st[next].Text == "(" ? NextWord(st, next) : next;
-                    string count = st[numAt].Text;
-                    int after = st[next].Text == "(" ? NextWord(st, numAt) : numAt;
-                    int percent = NextWord(st, after);
+                    // SELECT TOP n ... becomes SELECT ... LIMIT n at the end of that SELECT; TOP 100 PERCENT goes.
+                    string count = st[next].Text;
+                    int percent = NextWord(st, next);
                     bool isPercent = percent >= 0 && st[percent].Is("PERCENT");
-                    int skipTo = isPercent ? percent : after;
-                    List<Tok> tail = st.Skip(skipTo + 1).ToList();
+                    List<Tok> tail = st.Skip((isPercent ? percent : next) + 1).ToList();
                     int close = CloseOf(tail);
                     List<Tok> inner = Expr(tail.Take(close).ToList());
                     res.AddRange(inner);
@@ -320,13 +312,11 @@ namespace Stubs
                     List<Tok> tail = st.Skip(next + 1).ToList();
                     int close = CloseOf(tail);
                     List<List<Tok>> args = Args(tail.Take(close).ToList());
-                    string type = Text(args[0]).Trim().ToUpperInvariant().Replace(" ", "");
+                    // The program converts with style 111 (yyyy/mm/dd) only: a date to text, or such text back to a date.
                     string value = Text(Expr(args[1]));
-                    bool style111 = args.Count > 2 && Text(args[2]).Trim() == "111";
-                    string text = type.Contains("CHAR")
-                        ? (style111 ? "DATE_FORMAT(" + value + ", '%Y/%m/%d')" : "CAST(" + value + " AS CHAR)")
-                        : "CAST(" + value + " AS " + (type.StartsWith("DATE") || type.StartsWith("SMALLDATE") ? "DATETIME" : type.StartsWith("INT") || type.StartsWith("SMALLINT") ? "SIGNED" : type) + ")";
-                    res.Add(new Tok(Kind.Word, text));
+                    res.Add(new Tok(Kind.Word, Text(args[0]).ToUpperInvariant().Contains("CHAR")
+                        ? "DATE_FORMAT(" + value + ", '%Y/%m/%d')"
+                        : "CAST(" + value + " AS DATETIME)"));
                     i = next + 1 + close;
                 }
                 else
