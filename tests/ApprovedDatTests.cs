@@ -67,7 +67,12 @@ namespace approved.Tests
                 + "REPLACE INTO tsbPayeeGroupName VALUES ('H1G1','一',NULL,NULL,NULL),('H1G2','二',NULL,NULL,NULL); REPLACE INTO tsbPayeeGroupData VALUES ('H1P1','H1G1'),('H1P1','H1G2');");
 
             // one row per group; the city is reached through the area only
-            Assert.Equal(new[] { "H1P1/一/法人/受補助/中正區/台北市/0", "H1P1/二/法人/受補助/中正區/台北市/0", "H1P2//////1" }, Rows(B.getPayeeALLData())
+            var rows = Rows(B.getPayeeALLData());
+            // the payee screens list every payee: leave none of these behind
+            Db.Exec("DELETE FROM tsbPayee WHERE tsbPayeeNo LIKE 'H1P%'; DELETE FROM tsbPayeeGroupData WHERE tsbPayeeNo LIKE 'H1P%';"
+                + "DELETE FROM tsbPayeeGroupName WHERE tsbPayeeGroupNo LIKE 'H1G%'; DELETE FROM tsbCity WHERE tsbCityID='H1C'; DELETE FROM tsbCityArea WHERE tsbCityID='H1C';"
+                + "DELETE FROM tsbPayeeProperty WHERE tsbPayeePropertyNo='H1D'; DELETE FROM tsbPayeeRole WHERE tsbPayeeRoleNo='H1E';");
+            Assert.Equal(new[] { "H1P1/一/法人/受補助/中正區/台北市/0", "H1P1/二/法人/受補助/中正區/台北市/0", "H1P2//////1" }, rows
                 .Where(r => ((string)r["AtsbPayeeNo"]).StartsWith("H1P")).Select(r => string.Join("/", new[] { "AtsbPayeeNo", "ItsbPayeeGroupName",
                     "DtsbPayeePropertyName", "EtsbPayeeRoleName", "FtsbCityAreaName", "GtsbCityName", "AStopFlag" }.Select(c => r[c]))).OrderBy(x => x, StringComparer.Ordinal));
         }

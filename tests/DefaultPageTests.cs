@@ -18,13 +18,6 @@ namespace approved.Tests
     {
         const string Mode2 = "/Default.aspx?MenuID=M01", Mode1 = "/Default.aspx?MenuID=M02";
 
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>The rows' keys (year_apply_decide, the row tooltips) in order.</summary>
         static string[] Rows(WebClient c)
         {
@@ -93,19 +86,19 @@ namespace approved.Tests
             using (var c = new WebClient())
             {
                 c.Get(Mode2);
-                c.PostBack("btnSearch", F("txttsbApplyWordNum", "1150002"));
+                c.PostBack("btnSearch", WebClient.F("txttsbApplyWordNum", "1150002"));
                 Assert.Equal(new[] { "115_2_2", "115_2_1" }, Rows(c));
                 Assert.Equal("1150002", WebClient.Attr(Regex.Match(c.Html, "<input[^>]*txttsbApplyWordNum[^>]*>").Value, "value"));
 
-                c.PostBack("btnSearch", F("txttsbApplyWordNum", "11500", "ddltsbPlanCode", "22")); // 11500: the start's data only
+                c.PostBack("btnSearch", WebClient.F("txttsbApplyWordNum", "11500", "ddltsbPlanCode", "22")); // 11500: the start's data only
                 Assert.Equal(new[] { "115_10_0", "115_7_0", "115_4_1" }, Rows(c));
 
-                c.PostBack("btnSearch2", F("ddltsbPlanCode", "", "ddlDtsbPassFlag", "1", "ddltsbMarkDate", "2026/01"));
+                c.PostBack("btnSearch2", WebClient.F("ddltsbPlanCode", "", "ddlDtsbPassFlag", "1", "ddltsbMarkDate", "2026/01"));
                 Assert.Equal(new[] { "115_2_1", "115_1_1" }, Rows(c));
                 Assert.Equal("1", Selected(c, "ddlDtsbPassFlag"));
                 Assert.Equal("2026/01", Selected(c, "ddltsbMarkDate"));
 
-                c.PostBack("btnSearch", F("ddlDtsbPassFlag", "1", "ddltsbMarkDate", "2026/01"));
+                c.PostBack("btnSearch", WebClient.F("ddlDtsbPassFlag", "1", "ddltsbMarkDate", "2026/01"));
                 Assert.Equal("", Selected(c, "ddlDtsbPassFlag"));
                 Assert.Equal("", Selected(c, "ddltsbMarkDate"));
                 Assert.True(Count(c) >= 13);
@@ -119,7 +112,7 @@ namespace approved.Tests
             using (var c = new WebClient())
             {
                 c.Get(Mode2);
-                c.PostBack("btnSearch", F("txttsbApplyWordNum", "1150002", "txtBtsbWorkUserNo", "陳", "txtDtsbMemo", "道路", "ddltsbPlanCode", "21"));
+                c.PostBack("btnSearch", WebClient.F("txttsbApplyWordNum", "1150002", "txtBtsbWorkUserNo", "陳", "txtDtsbMemo", "道路", "ddltsbPlanCode", "21"));
                 Assert.Equal(new[] { "115_2_2", "115_2_1" }, Rows(c));
                 c.PostBack("btnSearchClear");
                 var fields = c.Fields();
@@ -136,7 +129,7 @@ namespace approved.Tests
             using (var c = new WebClient())
             {
                 c.Get(Mode2);
-                c.PostBack("btnSearch2", F("ddlDtsbPassFlag", "0"));
+                c.PostBack("btnSearch2", WebClient.F("ddlDtsbPassFlag", "0"));
                 var unpassed = Rows(c);
                 Assert.Subset(new HashSet<string>(unpassed), new HashSet<string> { "115_2_2", "115_3_1", "115_4_1", "115_5_1", "115_6_1" });
                 Assert.DoesNotContain("115_1_1", unpassed);
@@ -183,7 +176,7 @@ namespace approved.Tests
                 Assert.Null(c.AttrOf("ddltsbWorkUnitNo", "disabled"));
                 Assert.Contains("id=\"btnsetPass\"", c.Html);
                 Assert.DoesNotContain("disabled", PassBox(c, "115_6_1"));
-                c.PostBack("btnSearch", F("ddltsbWorkUnitNo", "A02"));
+                c.PostBack("btnSearch", WebClient.F("ddltsbWorkUnitNo", "A02"));
                 Assert.Contains("115_6_1", Rows(c));
                 Assert.DoesNotContain("115_4_1", Rows(c));
             }
@@ -196,7 +189,7 @@ namespace approved.Tests
                 Assert.Contains("115_4_1", Rows(c));
                 Assert.DoesNotContain("115_6_1", Rows(c));
                 Assert.All(Rows(c).Where(r => PassBox(c, r) != ""), r => Assert.Contains("disabled", PassBox(c, r)));
-                c.PostBack("btnSearch", F("ddltsbWorkUnitNo", "A02"));
+                c.PostBack("btnSearch", WebClient.F("ddltsbWorkUnitNo", "A02"));
                 Assert.Equal("A01", Selected(c, "ddltsbWorkUnitNo"));
                 Assert.DoesNotContain("115_6_1", Rows(c));
                 Assert.Contains("115_4_1", Rows(c));
@@ -234,18 +227,18 @@ namespace approved.Tests
                 using (var c = new WebClient())
                 {
                     string json = "[{\"ApplyNo\":\"901\",\"DecideNo\":\"1\",\"IsCheck\":\"true\"},{\"ApplyNo\":\"901\",\"DecideNo\":\"2\",\"IsCheck\":\"false\"}]";
-                    Assert.Equal("{\"success\":true,\"msg\":\"審核修改完成\"}", c.Post("/ajax02.aspx", F("Array", json)));
+                    Assert.Equal("{\"success\":true,\"msg\":\"審核修改完成\"}", c.Post("/ajax02.aspx", WebClient.F("Array", json)));
                     Assert.Equal("11王小明,20王小明|11,20|11,20", Flags(901));
 
                     c.Get(Mode2);
-                    c.PostBack("btnSearch", F("txttsbApplyWordNum", "1150901"));
+                    c.PostBack("btnSearch", WebClient.F("txttsbApplyWordNum", "1150901"));
                     Assert.Equal(new[] { "115_901_2", "115_901_1" }, Rows(c));
                     Assert.Contains("checked", PassBox(c, "115_901_1"));
                     Assert.DoesNotContain("checked", PassBox(c, "115_901_2"));
 
                     // a faulty item rolls back the items before it
                     json = "[{\"ApplyNo\":\"901\",\"DecideNo\":\"1\",\"IsCheck\":\"false\"},{\"ApplyNo\":\"901\",\"DecideNo\":\"2\",\"IsCheck\":null}]";
-                    Assert.StartsWith("{\"success\":false,", c.Post("/ajax02.aspx", F("Array", json)));
+                    Assert.StartsWith("{\"success\":false,", c.Post("/ajax02.aspx", WebClient.F("Array", json)));
                     Assert.Equal("11王小明,20王小明|11,20|11,20", Flags(901));
                 }
             }

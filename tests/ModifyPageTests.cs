@@ -9,9 +9,6 @@ using fun07 = shareFunction01.fun07;
 using tsbDecideDtlT.Domain.DTOs;
 using Xunit;
 
-// The web tests share one started program and its year-115 list (Default.aspx counts its rows): one test at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace approved.Tests
 {
     /// <summary>
@@ -54,17 +51,10 @@ namespace approved.Tests
             return c;
         }
 
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>Adds a line (btnAddApplyDtl) with an outlay code, an amount and more fields.</summary>
         static string Line(WebClient c, string code, string money, params string[] kv)
         {
-            return c.PostBack("btnAddApplyDtl", F(new[] { "ddloulOutlayCode", code, "txtEtsbMoney", money }.Concat(kv).ToArray()));
+            return c.PostBack("btnAddApplyDtl", WebClient.F(new[] { "ddloulOutlayCode", code, "txtEtsbMoney", money }.Concat(kv).ToArray()));
         }
 
         static string[] Payee(string no, string name)
@@ -141,18 +131,18 @@ namespace approved.Tests
                 Assert.Contains("請輸入簽約金額", Line(c, "281", "1", "txtEtsbHostName", "H"));
                 Assert.Contains("核定金額不可小於簽約金額", Line(c, "0251", "5", "txtEtsbHostName", "H", "txtEtsbContractMoney", "2"));
                 Assert.Contains("非一般類別受款人不得為空值", Line(c, "5199", "1"));
-                Assert.Contains("尚未選擇要修改的項目", c.PostBack("btnModifyApplyDtl", F("ddloulOutlayCode", "5199", "txtEtsbMoney", "1", "txttsbDecideSeq", "9")));
+                Assert.Contains("尚未選擇要修改的項目", c.PostBack("btnModifyApplyDtl", WebClient.F("ddloulOutlayCode", "5199", "txtEtsbMoney", "1", "txttsbDecideSeq", "9")));
                 Assert.DoesNotContain("class=\"pick\"", c.Html);
 
                 Line(c, "5199", "1000", Payee("P001", "甲"));
                 Line(c, "5199", "2000", Payee("P002", "乙"));
-                c.PostBack("btnModifyApplyDtl", F(new[] { "ddloulOutlayCode", "5199", "txttsbDecideSeq", "1", "txtEtsbMoney", "1500" }.Concat(Payee("P003", "丙")).ToArray()));
+                c.PostBack("btnModifyApplyDtl", WebClient.F(new[] { "ddloulOutlayCode", "5199", "txttsbDecideSeq", "1", "txtEtsbMoney", "1500" }.Concat(Payee("P003", "丙")).ToArray()));
                 Assert.Equal("3,500", Total(c));
                 Assert.Contains(">丙<", c.Html);
-                c.PostBack("btnDeleteApplyDtl", F("txttsbDecideSeq", "2"));
+                c.PostBack("btnDeleteApplyDtl", WebClient.F("txttsbDecideSeq", "2"));
                 Assert.Equal("1,500", Total(c));
                 Assert.DoesNotContain(">乙<", c.Html);
-                c.PostBack("btnPayClear", F("txtPayeeReturnData", "[{\"No\":\"P001\",\"Name\":\"甲\",\"PayeeKind\":\"1\"}]"));
+                c.PostBack("btnPayClear", WebClient.F("txtPayeeReturnData", "[{\"No\":\"P001\",\"Name\":\"甲\",\"PayeeKind\":\"1\"}]"));
                 Assert.Equal("", c.AttrOf("txtPayeeReturnData", "value") ?? "");
             }
             Assert.Equal(0, Count("tsbDecide", 922));
@@ -165,11 +155,11 @@ namespace approved.Tests
             using (var c = Open(923, 0, 1))
             {
                 Assert.Contains("請確認是否有明細資料", c.PostBack("btnSave"));
-                Assert.Contains("請輸入事由", c.PostBack("btnSave", F("FormView1$txtDtsbMemo", "")));
+                Assert.Contains("請輸入事由", c.PostBack("btnSave", WebClient.F("FormView1$txtDtsbMemo", "")));
                 Line(c, "5199", "5000", Payee("P001", "甲"));
-                Assert.Contains("申請人欄位不得為空值", c.PostBack("btnSave", F("FormView1$txtDtsbMemo", "m", "FormView1$txtBtsbWorkUserNo", "")));
+                Assert.Contains("申請人欄位不得為空值", c.PostBack("btnSave", WebClient.F("FormView1$txtDtsbMemo", "m", "FormView1$txtBtsbWorkUserNo", "")));
                 Line(c, "5199", "6000", Payee("P002", "乙"));
-                Assert.Contains("核定金額 不可以大於 會簽金額", c.PostBack("btnSave", F("FormView1$txtBtsbWorkUserNo", "王小明")));
+                Assert.Contains("核定金額 不可以大於 會簽金額", c.PostBack("btnSave", WebClient.F("FormView1$txtBtsbWorkUserNo", "王小明")));
             }
             Assert.Equal(0, Count("tsbDecide", 923));
             Assert.Equal(0, Count("tsbDecideDtl", 923));
@@ -207,7 +197,7 @@ namespace approved.Tests
             using (var c = Open(926, 0, 1))
             {
                 Line(c, "5199", "12000", Payee("P001", "甲"));
-                Assert.Contains("資料更新成功", c.PostBack("btnSave", F("FormView1$chbapplyplus", "on")));
+                Assert.Contains("資料更新成功", c.PostBack("btnSave", WebClient.F("FormView1$chbapplyplus", "on")));
             }
             Assert.Equal("12000.0000", Db.Str("SELECT acvMoney FROM actVisa WHERE acmYear=115 AND acmNo=926"));
             Assert.Equal("12000.0000", Db.Str("SELECT acmMoney FROM actMain WHERE acmYear=115 AND acmNo=926"));
@@ -222,9 +212,9 @@ namespace approved.Tests
             {
                 Assert.Contains("核定資料修改作業", c.Html);
                 Assert.Single(Regex.Matches(c.Html, "class=\"pick\"").Cast<Match>());
-                c.PostBack("btnModifyApplyDtl", F(new[] { "ddloulOutlayCode", "5199", "txttsbDecideSeq", "1", "txtEtsbMoney", "45000" }.Concat(Payee("P001", "甲")).ToArray()));
+                c.PostBack("btnModifyApplyDtl", WebClient.F(new[] { "ddloulOutlayCode", "5199", "txttsbDecideSeq", "1", "txtEtsbMoney", "45000" }.Concat(Payee("P001", "甲")).ToArray()));
                 Line(c, "5199", "5000", Payee("P002", "乙"));
-                Assert.Contains("資料更新成功", c.PostBack("btnSave", F("FormView1$txtDtsbMemo", "改過", "FormView1$ddltsbDecideFlag", "0")));
+                Assert.Contains("資料更新成功", c.PostBack("btnSave", WebClient.F("FormView1$txtDtsbMemo", "改過", "FormView1$ddltsbDecideFlag", "0")));
             }
             Assert.Equal("50000.0000/改過/0", Db.Str("SELECT CONCAT_WS('/',tsbMoney,tsbMemo,tsbDecideFlag) FROM tsbDecide WHERE tsbYear=115 AND tsbApplyNo=927"));
             Assert.Equal(new[] { "1/1/1/P001/5199/45000/1", "1/1/2/P002/5199/5000/2" }, Lines(927));

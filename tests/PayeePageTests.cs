@@ -18,13 +18,6 @@ namespace approved.Tests
         const string Open = "/Payee2.aspx?P=%7B%22No%22%3A%22P001%22%2C%22Name%22%3A%22%E6%9D%B1%E5%8D%80%E7%A4%BE%E5%8D%80%E7%99%BC%E5%B1%95%E5%8D%94%E6%9C%83%22%2C%22PayeeKind%22%3A%221%22%7D"
             + "&P2=%5B%7B%22No%22%3A%22P002%22%2C%22Name%22%3A%22%E5%A4%A7%E5%90%8C%E7%87%9F%E9%80%A0%E6%9C%89%E9%99%90%E5%85%AC%E5%8F%B8%22%2C%22PayeeKind%22%3A%221%22%7D%5D";
 
-        static Dictionary<string, string> F(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>The payee numbers of the grid's rows.</summary>
         static string[] Rows(WebClient c)
         {
@@ -72,12 +65,12 @@ namespace approved.Tests
                 c.Get(Open + "&F=0");
                 Assert.Equal(new[] { "P001", "P002" }, Listed(c));
                 Assert.Equal("已選取【1】筆資料", Message(c));
-                c.PostBack("btnSearch", F("txttsbPayeeNo", "P0"));
+                c.PostBack("btnSearch", WebClient.F("txttsbPayeeNo", "P0"));
                 Assert.Equal("10", c.AttrOf("divPagination", "PageSize"));
                 Assert.Equal("14", c.AttrOf("divPagination", "ItemsCount"));
                 Assert.Equal(10, Rows(c).Length);
 
-                c.PostBack("btnGVselectAdd", F(Tick(c, "P005"), "on", Tick(c, "P002"), "on"));
+                c.PostBack("btnGVselectAdd", WebClient.F(Tick(c, "P005"), "on", Tick(c, "P002"), "on"));
                 Assert.Equal(new[] { "P001", "P002", "P005" }, Listed(c)); // P002 listed once
 
                 c.Get(Open + "&pageIndex=1"); // the paging link
@@ -86,8 +79,8 @@ namespace approved.Tests
                 Assert.Equal("P0", c.Fields()["txttsbPayeeNo"]);
                 Assert.Equal(new[] { "P001", "P002", "P005" }, Listed(c));
 
-                c.PostBack("btnGVselectAdd", F(Tick(c, "P011"), "on"));
-                c.PostBack("btnRemove", F("LSBPayeeItem", Options(c)[1]));
+                c.PostBack("btnGVselectAdd", WebClient.F(Tick(c, "P011"), "on"));
+                c.PostBack("btnRemove", WebClient.F("LSBPayeeItem", Options(c)[1]));
                 Assert.Equal(new[] { "P001", "P005", "P011" }, Listed(c));
 
                 c.PostBack("btnReturnSelectData");
@@ -107,8 +100,8 @@ namespace approved.Tests
             using (var c = new WebClient())
             {
                 c.Get(Open + "&F=0");
-                c.PostBack("btnSearch", F("txttsbPayeeName", "臺中市"));
-                c.PostBack("btnGVselectAdd", F(Tick(c, "P007"), "on"));
+                c.PostBack("btnSearch", WebClient.F("txttsbPayeeName", "臺中市"));
+                c.PostBack("btnGVselectAdd", WebClient.F(Tick(c, "P007"), "on"));
                 c.Get(Open);
                 Assert.Equal(new[] { "P001", "P002", "P007" }, Listed(c));
                 c.Get(Open + "&F=0");
@@ -124,11 +117,11 @@ namespace approved.Tests
                 c.Get(Open + "&F=0");
                 Assert.Contains("<option value=\"C03\">臺中市</option>", c.Html);
 
-                c.PostBack("btnSearch", F("ddltsbPayeeRole", "R1", "ddlCity", "C03"));
+                c.PostBack("btnSearch", WebClient.F("ddltsbPayeeRole", "R1", "ddlCity", "C03"));
                 Assert.Equal(new[] { "P010", "P013" }, Rows(c));
-                c.PostBack("btnSearch", F("ddltsbPayeeRole", "", "ddlCity", "", "ddltsbPayeeGroupName", "G2", "txttsbPayeeNo", "P01"));
+                c.PostBack("btnSearch", WebClient.F("ddltsbPayeeRole", "", "ddlCity", "", "ddltsbPayeeGroupName", "G2", "txttsbPayeeNo", "P01"));
                 Assert.Equal(new[] { "P011", "P012" }, Rows(c));
-                c.PostBack("btnSearch2", F("ddltsbPayeeGroupName", "", "txttsbPayeeNo", "", "txttsbPayeeName", "政府"));
+                c.PostBack("btnSearch2", WebClient.F("ddltsbPayeeGroupName", "", "txttsbPayeeNo", "", "txttsbPayeeName", "政府"));
                 Assert.Equal(new[] { "P005", "P006", "P007" }, Rows(c));
                 Assert.Equal("3", c.AttrOf("divPagination", "ItemsCount"));
 
@@ -162,13 +155,13 @@ namespace approved.Tests
                 Assert.True(Rows(c).Length > 10);
                 Assert.Null(c.AttrOf("divPagination", "ItemsCount"));
 
-                c.PostBack("btnSearch", F("ddltsbPayeeGroupName", "G3"));
+                c.PostBack("btnSearch", WebClient.F("ddltsbPayeeGroupName", "G3"));
                 Assert.Equal(new[] { "P005", "P006", "P007" }, Rows(c));
                 c.PostBack("btnReturnSelectData");
                 Assert.Contains("尚未選取資料，請檢查", c.Html);
                 Assert.False(Closes(c));
 
-                c.PostBack("btnReturnSelectData", F(Tick(c, "P005"), "on", Tick(c, "P007"), "on"));
+                c.PostBack("btnReturnSelectData", WebClient.F(Tick(c, "P005"), "on", Tick(c, "P007"), "on"));
                 var back = Returned(c);
                 Assert.Equal(new[] { "P005", "P007" }, back.Select(p => p["No"]));
                 Assert.Equal("臺中市政府", back[1]["Name"]);

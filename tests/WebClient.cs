@@ -1,10 +1,14 @@
 using System;
+using Xunit;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
+
+// The web tests share one started program and its year-115 list (Default.aspx counts its rows): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace approved.Tests
 {
@@ -56,6 +60,14 @@ namespace approved.Tests
         }
 
         /// <summary>The fields the last page's form would post (name to value).</summary>
+        /// <summary>Form fields from name, value pairs.</summary>
+        public static Dictionary<string, string> F(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
         public Dictionary<string, string> Fields()
         {
             var fields = new Dictionary<string, string>();
