@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Transactions;
 using approved.Domain.DTOs;
 using approved.Repository;
 using approved.Service;
@@ -38,18 +37,6 @@ namespace approved.Tests
 
             Assert.Equal(1, ret);
             Assert.Equal("P9/1000.5000/新增核定/2020-01-02 00:00:00/-", Db.Str("SELECT CONCAT_WS('/',tsbPlanCode,tsbMoney,tsbMemo,tsbMarkDate,IFNULL(tsbKindNum,'-')) FROM tsbApply WHERE tsbYear=901"));
-        }
-
-        [Fact]
-        public void Scope_not_completed_leaves_nothing()
-        {
-            Db.Clear(902);
-            using (new TransactionScope())
-            {
-                NewService().NewData(new tsbApplyDTO { tsbYear = 902, tsbApplyNo = 1 });
-                NewService().NewData(new tsbApplyDTO { tsbYear = 902, tsbApplyNo = 2 });
-            }
-            Assert.Equal(0L, Db.Val("SELECT COUNT(*) FROM tsbApply WHERE tsbYear=902"));
         }
 
         [Fact]

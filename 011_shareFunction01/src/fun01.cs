@@ -12,11 +12,10 @@ namespace shareFunction01
         public static OutlayCodeKindEnum check_OutlayCodeKind(string tmpOutlayCode)
         {
             string sqltxt = @"
-SELECT oulKind
+SELECT TOP 1 oulKind
   FROM codOutlayCode
  WHERE oulOutlayCode = @oulOutlayCode
- ORDER BY codCodeVer DESC
- LIMIT 1";
+ ORDER BY codCodeVer DESC";
             DataTable dt = DataBaseExt.SelectQueryData(sqltxt, new[] { new SqlParameter("@oulOutlayCode", tmpOutlayCode ?? "") });
             return dt.Rows.Count == 0 ? OutlayCodeKindEnum.一般 : (OutlayCodeKindEnum)DBConver.ToInt(dt.Rows[0]["oulKind"]);
         }

@@ -164,9 +164,9 @@ namespace Stubs
                     while (i < n && char.IsWhiteSpace(s[i])) i++;
                     toks.Add(new Tok(Kind.Space, s.Substring(start, i - start)));
                 }
-                else if (char.IsLetter(c) || c == '_' || c == '@' || c == '#')
+                else if (char.IsLetter(c) || c == '_' || c == '@')
                 {
-                    while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@' || s[i] == '#' || s[i] == '$')) i++;
+                    while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '@')) i++;
                     toks.Add(new Tok(Kind.Word, s.Substring(start, i - start)));
                 }
                 else if (char.IsDigit(c))
@@ -194,7 +194,6 @@ namespace Stubs
             List<Tok> cur = new List<Tok>();
             int depth = 0, caseDepth = 0;
             bool seenSelect = false, seenSet = false;
-            Tok prev = null;
             Action flush = () =>
             {
                 while (cur.Count > 0 && cur[cur.Count - 1].Kind == Kind.Space) cur.RemoveAt(cur.Count - 1);
@@ -211,12 +210,12 @@ namespace Stubs
                 else if (t.Is("END") && caseDepth > 0) caseDepth--;
                 else if (depth == 0 && caseDepth == 0)
                 {
-                    if (t.Text == ";") { flush(); prev = null; continue; }
+                    if (t.Text == ";") { flush(); continue; }
                     if (cur.Count > 0 && StatementWords.Any(t.Is))
                     {
                         Tok first = cur[0];
                         bool partOf =
-                            (t.Is("SELECT") && ((first.Is("INSERT") && !seenSelect) || (prev != null && (prev.Is("UNION") || prev.Is("ALL")))))
+                            (t.Is("SELECT") && first.Is("INSERT") && !seenSelect)
                             || (t.Is("SET") && first.Is("UPDATE") && !seenSet);
                         if (!partOf) flush();
                     }
@@ -224,7 +223,6 @@ namespace Stubs
                     if (t.Is("SET")) seenSet = true;
                 }
                 cur.Add(t);
-                if (t.Kind != Kind.Space) prev = t;
             }
             flush();
             return statements;

@@ -1,6 +1,6 @@
+using AutoMapper;
 using approved.Domain;
 using approved.Domain.DTOs;
-using AutoMapper;
 
 namespace approved.Interface.AutoMapperProfile
 {

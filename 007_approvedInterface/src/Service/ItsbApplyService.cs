@@ -6,17 +6,7 @@ namespace approved.Interface.Service
 {
    public  interface ItsbApplyService
     {
-        int NewData(tsbApplyDTO pDataModel);
-
-        int EditData(tsbApplyDTO pDataModel, int ptsbYearOld, int ptsbApplyNoOld);
-
         IEnumerable<tsbApplyDTO> SelectDataWithSearchByPage(Dictionary<string, string> pSearchValue, string pORDER, int pPageIndex, int pPageSize, out int pTotalCount);
-
-        IEnumerable<tsbApplyDTO> SelectDataWithSearchByPage(Dictionary<string, string> pSearchValue, int pPageIndex, int pPageSize, out int pTotalCount);
-
-        IEnumerable<tsbApplyDTO> SelectAllData();
-
-        IEnumerable<tsbApplyDTO> SelectDataByKeys(int ptsbYear, int ptsbApplyNo);
 
         /// <summary>
         /// Removes the record keyed by year and application number together; the returned count is
