@@ -5,6 +5,7 @@
     <meta charset="utf-8" />
     <title>受款人選取</title>
     <script src="lib/jquery.min.js"></script>
+    <script src="pagebar.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -45,22 +46,5 @@
         <asp:TextBox ID="txtMessage" runat="server" ReadOnly="true" BorderStyle="None" Width="300px" />
         <asp:TextBox ID="txtReturnData" runat="server" style="display:none" />
     </form>
-    <script>
-        // 分頁連結：依 divPagination 的 PageIndex / PageSize / ItemsCount，網址去掉 F (換頁保留已選取)
-        $(function () {
-            var div = $('#divPagination');
-            var index = parseInt(div.attr('pageindex'), 10) || 0;
-            var size = parseInt(div.attr('pagesize'), 10) || 10;
-            var count = parseInt(div.attr('itemscount'), 10) || 0;
-            var q = location.search.replace(/^\?/, '').split('&').filter(function (p) {
-                return p && !/^(pageIndex|selectedIndex|WIN|F)=/i.test(p);
-            });
-            div.append('共 ' + count + ' 筆 ');
-            for (var i = 0; i < Math.ceil(count / size); i++) {
-                if (i === index) div.append($('<b/>').text(' ' + (i + 1) + ' '));
-                else div.append($('<a/>').attr('href', location.pathname + '?' + q.concat('pageIndex=' + i).join('&')).text(' ' + (i + 1) + ' '));
-            }
-        });
-    </script>
 </body>
 </html>

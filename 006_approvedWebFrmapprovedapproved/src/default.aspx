@@ -18,6 +18,7 @@
     <script src="lib/jquery.min.js"></script>
     <script src="lib/stubs/kendo-window.js"></script>
     <script src="lib/stubs/MyLibraryJs.js"></script>
+    <script src="pagebar.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -91,30 +92,11 @@
         <div id="win1"></div>
     </form>
     <script>
-        // 本頁網址換掉 pageIndex / selectedIndex / WIN 參數
-        function pageUrl(extra) {
-            var q = location.search.replace(/^\?/, '').split('&').filter(function (p) {
-                return p && !/^(amp;)?(pageIndex|selectedIndex|WIN)=/i.test(p);
-            });
-            if (extra) q.push(extra);
-            return location.pathname + '?' + q.join('&');
-        }
         // 重新載入清單 (保留查詢條件)
         function reloadList() {
             location.href = pageUrl('WIN=0');
         }
-        // 分頁連結：依 divPagination 的 PageIndex / PageSize / ItemsCount
         $(function () {
-            var div = $('#divPagination');
-            var index = parseInt(div.attr('pageindex'), 10) || 0;
-            var size = parseInt(div.attr('pagesize'), 10) || 10;
-            var count = parseInt(div.attr('itemscount'), 10) || 0;
-            var pages = Math.ceil(count / size);
-            div.append('共 ' + count + ' 筆 ');
-            for (var i = 0; i < pages; i++) {
-                if (i === index) div.append($('<b/>').text(' ' + (i + 1) + ' '));
-                else div.append($('<a/>').attr('href', pageUrl('pageIndex=' + i)).text(' ' + (i + 1) + ' '));
-            }
             $('#win1').kendoWindow({ title: '核定資料', width: '90%', height: '85%', visible: false });
             $('a.modify').click(function () {
                 MyLibraryJs.JqPluginExt.fnKendoWindowOpen(this.href, $(this).text(), '#win1');
