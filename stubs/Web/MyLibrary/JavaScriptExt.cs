@@ -1,7 +1,5 @@
 // Stand-in for the organisation library MyLibrary.JavaScriptExt (client alerts registered on the current page).
 using System;
-using System.Web;
-using System.Web.UI;
 
 namespace MyLibrary
 {
@@ -10,9 +8,7 @@ namespace MyLibrary
         /// <summary>頁面載入後顯示訊息</summary>
         public static void Alert(string pMessage)
         {
-            Page page = HttpContext.Current.CurrentHandler as Page;
-            page.ClientScript.RegisterStartupScript(typeof(JavaScriptExt), "alert" + Guid.NewGuid().ToString("N"),
-                "alert(" + ToolsFun.WebMsgFun.JsString(pMessage) + ");", true);
+            RegisterStartupJS("alert" + Guid.NewGuid().ToString("N"), "alert(" + ToolsFun.WebMsgFun.JsString(pMessage) + ");");
         }
     }
 }

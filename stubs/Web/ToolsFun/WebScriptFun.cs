@@ -1,7 +1,4 @@
 // Stand-in for the organisation library ToolsFun.WebScriptFun: Write("js:…") runs the script when the current page has loaded.
-using System.Web;
-using System.Web.UI;
-
 namespace ToolsFun
 {
     public static class WebScriptFun
@@ -9,9 +6,8 @@ namespace ToolsFun
         /// <summary>輸出用戶端程式碼 ("js:" 開頭)</summary>
         public static void Write(string pScript)
         {
-            Page page = HttpContext.Current.CurrentHandler as Page;
             string script = pScript.StartsWith("js:") ? pScript.Substring(3) : pScript;
-            page.ClientScript.RegisterStartupScript(typeof(WebScriptFun), script, script, true);
+            MyLibrary.JavaScriptExt.RegisterStartupJS(script, script);
         }
     }
 }
