@@ -148,20 +148,22 @@ namespace approved.Tests
 
             B.Update_Decide_tsbPassFlag_NoTrigger(956, 1, 1, "1", "u");
             Assert.Equal(Passed, Db.Val("SELECT tsbPassDTime FROM tsbDecide WHERE tsbYear=956"));
-            // only acmNo1 0 with acmNo2 / acmNo1 among this decision's seqs; the stored pass time, the unit pass date cut to the day
-            Assert.Equal("1/1/u/u/03:04:05/00:00:00/03:04:05/03:04:05;;", Stamps("actMain2", 956, 1));
-            Assert.Equal("1/1/u/u/03:04:05/00:00:00/03:04:05/03:04:05;", Stamps("actMain1", 956, 1));
+            // only acmNo1 0 with acmNo2 / acmNo1 among this decision's seqs; the stored pass time, both pass dates cut to the day
+            Assert.Equal("1/1/u/u/00:00:00/00:00:00/03:04:05/03:04:05;;", Stamps("actMain2", 956, 1));
+            Assert.Equal("1/1/u/u/00:00:00/00:00:00/03:04:05/03:04:05;", Stamps("actMain1", 956, 1));
         }
 
         [Fact]
-        public void Update_Decide_tsbPassFlag_fortsbDecideFlag_copies_whatever_flag()
+        public void Update_Decide_tsbPassFlag_fortsbDecideFlag_copies_only_a_decision_flagged_1()
         {
-            // In T-SQL the IF governs only the DECLARE of the table variable, so the copy runs for flag '0' too.
             Db.Clear(957);
             Db.Exec("INSERT INTO tsbDecide (tsbYear,tsbApplyNo,tsbDecideNo,tsbDecideFlag,tsbPassFlag,tsbPassDTime,tsbPassUser) VALUES (957,1,1,'0','1'," + PassedSql + ",'p');"
                 + M2 + "(957,1,5,5),(957,1,0,6),(957,2,5,5);"
                 + M1 + "(957,1,7),(957,2,7);");
 
+            B.Update_Decide_tsbPassFlag_fortsbDecideFlag(957, 1, 1, "2", "x");
+            Assert.Equal(";/", Stamps("actMain2", 957, 1) + "/" + Stamps("actMain1", 957, 1));
+            Db.Exec("UPDATE tsbDecide SET tsbDecideFlag='1' WHERE tsbYear=957");
             B.Update_Decide_tsbPassFlag_fortsbDecideFlag(957, 1, 1, "2", "x");
             const string p = "1/1/p/p/00:00:00/00:00:00/03:04:05/03:04:05";
             Assert.Equal(p + ";" + p, Stamps("actMain2", 957, 1));

@@ -506,7 +506,7 @@ AND tsbDecideNo=@tsbDecideNo);
  --修改決標主檔
 	 Update  dbo.actMain2  set  
  acmPassFlag         = @tsbPassFlag
-,acmPassDate         = @tmpResultDTime
+,acmPassDate         = CONVERT( DATETIME, CONVERT(VARCHAR (10), @tmpResultDTime, 111), 111 )
 ,acmPassDTime        = @tmpResultDTime
 ,acmPassUser         = @tsbPassUser
 ,acmUnitPassFlag     = @tsbPassFlag
@@ -532,7 +532,7 @@ AND tsbDecideNo=@tsbDecideNo);
 --修改再簽主檔
 Update  dbo.actMain1  set
 acmPassFlag          =@tsbPassFlag
-,acmPassDate         =@tmpResultDTime
+,acmPassDate         =CONVERT( DATETIME, CONVERT(VARCHAR (10), @tmpResultDTime, 111), 111 )
 ,acmPassDTime        =@tmpResultDTime
 ,acmPassUser         = @tsbPassUser
 ,acmUnitPassFlag     = @tsbPassFlag
@@ -608,7 +608,7 @@ AND tsbDecideNo=@tsbDecideNo
 )
 
 IF ( @tsbDecideFlag='1' ) 
-  
+BEGIN
 declare   @TempTable  table  (
      [tsbYear] [smallint] NOT NULL,
 	[tsbApplyNo] [int] NOT NULL,
@@ -720,7 +720,7 @@ AND tsbDecideNo= @tsbDecideNo
 			   --          )
 
   Delete  from  @TempTable;
-
+END
 --ELSE
   --delete  from tsbDecide  where 1=0  ";
             #endregion

@@ -120,12 +120,13 @@ namespace Stubs
             for (int i = 0; i < statements.Count; i++)
             {
                 List<Tok> st = statements[i];
-                if (st[0].Is("IF") && i + 1 < statements.Count)
+                if (st[0].Is("IF") && st[st.Count - 1].Is("BEGIN"))
                 {
-                    // A T-SQL IF governs the one statement after it; a declaration is never conditional.
-                    List<Tok> next = statements[++i];
-                    string body = Statement(next);
-                    output.Add(next[0].Is("DECLARE") ? body : "IF " + Text(Expr(st.Skip(1).ToList())) + " THEN " + body + "; END IF");
+                    // IF ... BEGIN ... END governs every statement up to the END.
+                    List<string> block = new List<string>();
+                    while (++i < statements.Count && !statements[i][0].Is("END"))
+                        block.Add(Statement(statements[i]));
+                    output.Add("IF " + Text(Expr(st.GetRange(1, st.Count - 2))) + " THEN " + string.Join(";\n", block) + "; END IF");
                 }
                 else
                     output.Add(Statement(st));
