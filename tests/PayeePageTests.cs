@@ -97,16 +97,22 @@ namespace approved.Tests
         [Fact]
         public void Payee2_keeps_the_selection_when_reopened_and_F0_starts_a_new_one()
         {
-            using (var c = new WebClient())
+            // P015 has P007's name
+            Db.Exec("INSERT INTO tsbPayee (tsbPayeeNo,tsbYear,tsbPayeeName,tsbPayeeRoleNo,tsbPayeePropertyNo,tsbCityID,tsbCityAreaNo,tsbPayeeKind,CreateDate,StopFlag) VALUES ('P015',115,N'臺中市政府','R3','2','C03','01','1','2025-01-01','0')");
+            try
             {
-                c.Get(Open + "&F=0");
-                c.PostBack("btnSearch", WebClient.F("txttsbPayeeName", "臺中市"));
-                c.PostBack("btnGVselectAdd", WebClient.F(Tick(c, "P007"), "on"));
-                c.Get(Open);
-                Assert.Equal(new[] { "P001", "P002", "P007" }, Listed(c));
-                c.Get(Open + "&F=0");
-                Assert.Equal(new[] { "P001", "P002" }, Listed(c));
+                using (var c = new WebClient())
+                {
+                    c.Get(Open + "&F=0");
+                    c.PostBack("btnSearch", WebClient.F("txttsbPayeeName", "臺中市"));
+                    c.PostBack("btnGVselectAdd", WebClient.F(Tick(c, "P007"), "on", Tick(c, "P015"), "on"));
+                    c.Get(Open);
+                    Assert.Equal(new[] { "P001", "P002", "P007", "P015" }, Listed(c));
+                    c.Get(Open + "&F=0");
+                    Assert.Equal(new[] { "P001", "P002" }, Listed(c));
+                }
             }
+            finally { Db.Exec("DELETE FROM tsbPayee WHERE tsbPayeeNo='P015'"); }
         }
 
         [Fact]

@@ -62,7 +62,7 @@ namespace approved.Web.Frmapproved_approved
         {
             get
             {
-                // Running selection kept in Session, keyed by payee name with the item's JSON as
+                // Running selection kept in Session, keyed by the item's JSON with the payee name as
                 // the value. It lets the list box be rebuilt after each reopen or page change.
                 return Session["selectPayeeData"] != null ? (Dictionary<string, string>)Session["selectPayeeData"] : null;
             }
@@ -471,8 +471,8 @@ setTimeout(function(){
                 foreach (var dic in selectPayeedata.Keys) {
 
                     ListItem anItem = new ListItem();
-                    anItem.Text = dic;
-                    anItem.Value = selectPayeedata[dic].ToString();
+                    anItem.Text = selectPayeedata[dic].ToString();
+                    anItem.Value = dic;
 
                     if (!LSBPayeeItem.Items.Contains(anItem))
                     {
@@ -490,10 +490,8 @@ setTimeout(function(){
 
             foreach (System.Web.UI.WebControls.ListItem Item in LSBPayeeItem.Items)
             {
-                // Keyed by display name: when two items share a name, only the first is saved and
-                // the other is lost on the next reload.
-                if (!tmpPayeedata.ContainsKey(Item.Text))
-                    tmpPayeedata.Add(Item.Text, Item.Value);
+                if (!tmpPayeedata.ContainsKey(Item.Value))
+                    tmpPayeedata.Add(Item.Value, Item.Text);
             }
             if (tmpPayeedata.Count > 0)  SelectPayeeData = tmpPayeedata;
         }
