@@ -77,6 +77,15 @@ namespace approved.Tests
                 Assert.Contains("FormStatus=3&amp;" + keys + "\">檢視", decided);
                 Assert.Contains("FormStatus=3&amp;formStatus1=Delete&amp;" + keys + "\">刪除", decided);
                 Assert.DoesNotContain("新增", decided);
+
+                // a unit missing from the department table shows its code
+                Db.Exec(Rows901.Substring(0, Rows901.IndexOf(';') + 1).Replace("901", "903").Replace("A03", "A09"));
+                try
+                {
+                    c.PostBack("btnSearch", WebClient.F("txttsbApplyWordNum", "1150903"));
+                    Assert.Contains("A09", Row(c, "115_903_0"));
+                }
+                finally { DeleteOwnRows(); }
             }
         }
 
@@ -150,6 +159,10 @@ namespace approved.Tests
                 Assert.Equal("1", c.AttrOf("divPagination", "PageIndex"));
                 Assert.Equal(Count(c) - 10, Rows(c).Length);
                 Assert.Contains("115_1_1", Rows(c));
+
+                c.Get(Mode2 + "&selectedIndex=12"); // the whole index is replaced
+                c.Get(WebClient.Attr(Regex.Match(Row(c, Rows(c)[3]), "<a[^>]*hlkSelect[^>]*>").Value, "href"));
+                Assert.Equal("3", c.AttrOf("divPagination", "SelectedIndex"));
             }
         }
 

@@ -143,7 +143,11 @@ namespace approved.Web.Frmapproved_approved
 
             if (!IsPostBack)
             {
-                string RptMenuID = new ShareTable.DAO.sysMenuBaseDAO().getMenuMode(MenuID, "RptMenuID");
+                string RptMenuID;
+                using (ShareTable.DAO.sysMenuBaseDAO DAO = new ShareTable.DAO.sysMenuBaseDAO())
+                {
+                    RptMenuID = DAO.getMenuMode(MenuID, "RptMenuID");
+                }
                 hdfRptMenuID.Value = RptMenuID;
 
                 BindControlsData();
@@ -226,7 +230,7 @@ namespace approved.Web.Frmapproved_approved
                 HyperLink lnk = gRow.FindControl("hlkSelect") as HyperLink;
                 if (lnk != null)
                 {
-                    Regex reg = new Regex("selectedIndex=.+?");
+                    Regex reg = new Regex("selectedIndex=\\d*");
                     if (reg.IsMatch(url))
                     {
                         _url = reg.Replace(url.Replace("&WIN=0", ""), "selectedIndex=" + e.Row.RowIndex);
@@ -242,7 +246,7 @@ namespace approved.Web.Frmapproved_approved
                     //包含了頁碼,若非第一頁需將其替換成第0頁
                     if (PageBar.PageIndex == 0)
                     {
-                        Regex pageReg = new Regex("pageIndex=.+?");
+                        Regex pageReg = new Regex("pageIndex=\\d*");
                         if (pageReg.IsMatch(_url)) _url = pageReg.Replace(_url, "pageIndex=0");
                     }
 
@@ -468,7 +472,7 @@ namespace approved.Web.Frmapproved_approved
                 }
                 codDepartNameDTO tmpcodDepartName = _codDepartName.Where(x => x.dptCode == tsbWorkUnitNo).FirstOrDefault();
 
-                return tmpcodDepartName.dptName;
+                return tmpcodDepartName == null ? tsbWorkUnitNo : tmpcodDepartName.dptName;
             }
         }
         /// <summary>
