@@ -208,7 +208,9 @@ namespace approved.Tests
         {
             App(927, 100000, 60000, 40000);
             AddSaved(927, new[] { "50000", "P001", "甲" });
-            using (var c = Open(927, 1, 2))
+            // numbered as the case's second decision
+            Db.Exec("UPDATE tsbDecide SET tsbDecideNo=2 WHERE tsbYear=115 AND tsbApplyNo=927;UPDATE tsbDecideDtl SET tsbDecideNo=2 WHERE tsbYear=115 AND tsbApplyNo=927");
+            using (var c = Open(927, 2, 2))
             {
                 Assert.Contains("核定資料修改作業", c.Html);
                 Assert.Single(Regex.Matches(c.Html, "class=\"pick\"").Cast<Match>());
@@ -217,9 +219,10 @@ namespace approved.Tests
                 Assert.Contains("資料更新成功", c.PostBack("btnSave", WebClient.F("FormView1$txtDtsbMemo", "改過", "FormView1$ddltsbDecideFlag", "0")));
             }
             Assert.Equal("50000.0000/改過/0", Db.Str("SELECT CONCAT_WS('/',tsbMoney,tsbMemo,tsbDecideFlag) FROM tsbDecide WHERE tsbYear=115 AND tsbApplyNo=927"));
-            Assert.Equal(new[] { "1/1/1/P001/5199/45000/1", "1/1/2/P002/5199/5000/2" }, Lines(927));
+            Assert.Equal(new[] { "1/2/1/P001/5199/45000/1", "1/2/2/P002/5199/5000/2" }, Lines(927));
             // line 1's release (60000 - 50000) goes to its latest line; line 2, never decided, gets a zero row released whole
             Assert.Equal("1/1/55000/45000/10000 1/2/5000/5000/0 2/3/40000/0/40000", Visa(927));
+            Assert.Equal("改過", Db.Str("SELECT acmMemo FROM actMain1 WHERE acmYear=115 AND acmNo=927 AND acmNo1=3")); // copied from this decision
             Assert.Equal("甲", Db.Str("SELECT acmPayName FROM actMain1 WHERE acmYear=115 AND acmNo=927 AND acmNo1=1"));
         }
 
@@ -260,6 +263,10 @@ namespace approved.Tests
                     Assert.DoesNotContain("name=\"" + button + "\"", c.Html);
                 Assert.Contains("您沒有權限進入此單元", c.Get("/Modify.aspx?MenuID=NONE&FormStatus=3"));
             }
+            // a code that the year's code table does not hold shows alone
+            Db.Exec("UPDATE tsbDecideDtl SET tsbOutlayCode='5197' WHERE tsbYear=115 AND tsbApplyNo=929");
+            using (var c = Open(929, 1, 3))
+                Assert.Matches("<td>\\s*5197\\s*</td>", c.Html);
         }
 
         [Fact]

@@ -195,10 +195,10 @@ namespace approved.Web.Frmapproved_approved
         {
             #region 權限判斷
             DB.sysMenu.DAT.sysMenuBZ.CheckLogin(-1, DB.sysMenu.DAT.sysMenuBZ.AutoExitType.選單, true);
+            sFormStatus1 = Request.QueryString["formStatus1"];
             if (!IsPostBack)
             {
 
-                sFormStatus1 = Request.QueryString["formStatus1"];
                 string dbMnuID = Request.QueryString["MenuID"];          //若以此參數執行功能表則要有此一條件式
                 if (dbMnuID != null)
                 {
@@ -786,7 +786,7 @@ namespace approved.Web.Frmapproved_approved
                                                 tmpdm.tsbYear = ConverInt(Session["default_Year"].ToString());
                                                 tmpdm.tsbApplyNo = info.AtsbApplyNo;
                                                 tmpdm.tsbApplySeq = info.AtsbApplySeq;
-                                                tmpdm.tsbDecideNo = 1;
+                                                tmpdm.tsbDecideNo = tmptsbDecide.tsbDecideNo;
                                                 tmpdm.tsbDecideSeq = tsbDecideSeq1;
                                                 tmpdm.tsbBgtKind = "0";
                                                 tmpdm.tsbAccKind = info.AtsbAccKind;
@@ -1077,7 +1077,7 @@ namespace approved.Web.Frmapproved_approved
                                                 tmpdm.tsbYear = ConverInt(Session["default_Year"].ToString());
                                                 tmpdm.tsbApplyNo = info.AtsbApplyNo;
                                                 tmpdm.tsbApplySeq = info.AtsbApplySeq;
-                                                tmpdm.tsbDecideNo = 1;
+                                                tmpdm.tsbDecideNo = tmptsbDecide2.tsbDecideNo;
                                                 tmpdm.tsbDecideSeq = tsbDecideSeq1;
                                                 tmpdm.tsbBgtKind = "0";
                                                 tmpdm.tsbAccKind = info.AtsbAccKind;
@@ -1794,7 +1794,7 @@ setTimeout(function(){
                     }
                 }
                 var tmpOutlayCode = _codOutlayCode.Where(x => x.codCodeVer == tmpSelectYear && x.oulOutlayCode == tsbOutlayCode).FirstOrDefault();
-                return tsbOutlayCode + " " + tmpOutlayCode.oulOutlayName;
+                return tmpOutlayCode == null ? tsbOutlayCode : tsbOutlayCode + " " + tmpOutlayCode.oulOutlayName;
             }
         }
 
