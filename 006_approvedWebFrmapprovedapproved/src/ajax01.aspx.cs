@@ -29,7 +29,7 @@ namespace approved.Web.Frmapproved_approved
             if (Request["applyNo"] != null)
                 applyno = ToolsFun.StrFun.atoi(Request["applyNo"].ToString());
 
-            if (!seqno.Equals("") && !applyno.Equals(""))
+            if (!seqno.Equals(0) && !applyno.Equals(0))
             {
                 string res = getApplyDtlOutlayCode(tmptsbYear, applyno, seqno);
                 Response.Write(res);
