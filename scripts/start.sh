@@ -5,8 +5,9 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 run=$root/.run
-web=$root/006_approvedWebFrmapprovedapproved/src
-url=http://127.0.0.1:8080/Default.aspx?MenuID=M01
+web=$root/approved.Web
+pages=/Frmapproved_approved
+url=http://127.0.0.1:8080$pages/Default.aspx?MenuID=M01
 
 stop() {
   if [ -f "$run/nginx/nginx.pid" ]; then kill "$(cat "$run/nginx/nginx.pid")" 2>/dev/null || true; rm -f "$run/nginx/nginx.pid"; fi
@@ -45,9 +46,9 @@ http {
   server {
     listen 127.0.0.1:8080;
     root $web;
-    location = /lib/jquery.min.js { alias $root/node_modules/jquery/dist/jquery.min.js; }
-    location /lib/stubs/ { alias $root/stubs/js/; }
-    rewrite (?i)^/(default\.aspx)?\$ /default.aspx last;
+    location = $pages/lib/jquery.min.js { alias $root/node_modules/jquery/dist/jquery.min.js; }
+    location $pages/lib/stubs/ { alias $root/stubs/js/; }
+    rewrite (?i)^$pages/(default\.aspx)?\$ $pages/default.aspx last;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

@@ -13,14 +13,14 @@ using System.Text.RegularExpressions;
 namespace approved.Tests
 {
     /// <summary>
-    /// A browser-like HTTP client for the started program (APPROVED_URL, default http://127.0.0.1:8080): keeps cookies
+    /// A browser-like HTTP client for the started program (APPROVED_URL, default http://127.0.0.1:8080/Frmapproved_approved): keeps cookies
     /// (the session), GETs a page, reads its form (hidden __VIEWSTATE / __EVENTVALIDATION and every field a browser
     /// would send: no disabled fields, no unticked boxes, a select's selected option) and posts it back with a button
     /// and changed fields, as WebForms expects.
     /// </summary>
     public sealed class WebClient : IDisposable
     {
-        public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("APPROVED_URL") ?? "http://127.0.0.1:8080").TrimEnd('/');
+        public static readonly string BaseUrl = (Environment.GetEnvironmentVariable("APPROVED_URL") ?? "http://127.0.0.1:8080/Frmapproved_approved").TrimEnd('/');
 
         readonly HttpClient http;
 
@@ -112,7 +112,10 @@ namespace approved.Tests
 
         Uri Resolve(string path)
         {
-            return path.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? new Uri(path) : new Uri(BaseUrl + path);
+            // a page's own links already start with the pages' folder (/Frmapproved_approved/...)
+            string folder = new Uri(BaseUrl).AbsolutePath.TrimEnd('/') + "/";
+            return path.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? new Uri(path)
+                : path.StartsWith(folder, StringComparison.OrdinalIgnoreCase) ? new Uri(new Uri(BaseUrl), path) : new Uri(BaseUrl + path);
         }
 
         string Send(HttpRequestMessage request)
