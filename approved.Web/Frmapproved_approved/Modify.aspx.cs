@@ -167,8 +167,8 @@ namespace approved.Web.Frmapproved_approved
         public static byte[] Compress(byte[] pBytes)
         {
             MemoryStream _MemoryStream = new MemoryStream();
-            Deflater _Deflater = new Deflater(9);//9最大壓縮
-            DeflaterOutputStream _DeflaterOutputStream = new DeflaterOutputStream(_MemoryStream, _Deflater, 131072);//建立f壓縮data stream
+            Deflater _Deflater = new Deflater(Deflater.BEST_COMPRESSION);//最大壓縮
+            DeflaterOutputStream _DeflaterOutputStream = new DeflaterOutputStream(_MemoryStream, _Deflater, 131072);//建立壓縮data stream
             _DeflaterOutputStream.Write(pBytes, 0, pBytes.Length);//寫入資料
             _DeflaterOutputStream.Close();
             return _MemoryStream.ToArray();
@@ -210,12 +210,12 @@ namespace approved.Web.Frmapproved_approved
                     }
                     else
                     {
-                        string[] strFOL = value["mnuMode"].ToString().Split('&');
-                        string mode = strFOL.Where(x => x.Contains("mod")).ToList()[0];
+                        string[] tmpModeItems = value["mnuMode"].ToString().Split('&');
+                        string mode = tmpModeItems.Where(x => x.Contains("mod")).ToList()[0];
 
                         if (mode.Length > 0)
                         {
-                            Mod = mode.Split('=')[1].ToString();
+                            Mod = mode.Split('=')[1];
                         }
                     }
                 }
@@ -245,7 +245,7 @@ namespace approved.Web.Frmapproved_approved
         }
         protected override void Render(HtmlTextWriter writer)
         {
-            int? tmpSelectYear = Convert.ToInt32(DefYear);
+            int? tmpSelectYear = DefYear;
             // 只有申請書已結轉 ,才會用申請書的結轉年度
             if ((CarryOver ?? "0") == "1" | (CarryOver ?? "0") == "2") tmpSelectYear = _apptsbApply.tsbBgtYear;
 
@@ -330,14 +330,14 @@ namespace approved.Web.Frmapproved_approved
             txtEtsbContractMoney.Text = "";
             txtEtsbHostName.Text = "";
 
-            var txer1 = FormView1.FindControl("txtDtsbMemo") as TextBox;
-            txer1.Attributes.Add("required", "");
-            txer1.Attributes.Add("maxLength", "120");
-            TextBox txer2 = FormView1.FindControl("txtBtsbWorkUserNo") as TextBox;
-            txer2.Attributes.Add("required", "");
-            TextBox txer3 = FormView1.FindControl("txttsbDecideDate") as TextBox;
-            txer3.Attributes.Add("required", "");
-            txer3.Attributes.Add("date", "true");
+            var txtDtsbMemo = FormView1.FindControl("txtDtsbMemo") as TextBox;
+            txtDtsbMemo.Attributes.Add("required", "");
+            txtDtsbMemo.Attributes.Add("maxLength", "120");
+            TextBox txtBtsbWorkUserNo = FormView1.FindControl("txtBtsbWorkUserNo") as TextBox;
+            txtBtsbWorkUserNo.Attributes.Add("required", "");
+            TextBox txttsbDecideDate = FormView1.FindControl("txttsbDecideDate") as TextBox;
+            txttsbDecideDate.Attributes.Add("required", "");
+            txttsbDecideDate.Attributes.Add("date", "true");
             #endregion
         }
         #endregion        
@@ -393,7 +393,7 @@ namespace approved.Web.Frmapproved_approved
                 _apptsbApply = shareFunction01.DataToEntity.ToList<tsbApplyDTO>(dt).ToList().FirstOrDefault();
             }
             CarryOver = _apptsbApply.IsTransfer ?? "0";
-            FormView1.DataSource = new List<tsbApplyDTO>() { _apptsbApply }; ;
+            FormView1.DataSource = new List<tsbApplyDTO>() { _apptsbApply };
             FormView1.DataBind();
         }
 
@@ -476,7 +476,7 @@ namespace approved.Web.Frmapproved_approved
         /// <param name="dataModel"></param>
         private void BindControlsData(tsbApplyDTO dataModel)
         {
-            int? tmpSelectYear = Convert.ToInt32(DefYear);
+            int? tmpSelectYear = DefYear;
             if ((CarryOver ?? "0") == "1" | (CarryOver ?? "0") == "2")
             {
                 if (tmpLS_approvedModify01DTO.Count > 0)
@@ -578,15 +578,15 @@ namespace approved.Web.Frmapproved_approved
             FormView1.GetControlsValue(tmpDIM);
             #endregion
             #region config setting
-            string tmp檢查要填一支明細 = ConfigurationManager.AppSettings["CheckOverBudget"].ToString();
+            string tmp檢查超支明細 = ConfigurationManager.AppSettings["CheckOverBudget"].ToString();
             string tmp超支明細可存檔1 = ConfigurationManager.AppSettings["OverBudgetSaveFlag"].ToString();
-            string tmp檢查要填一支明細月 = ConfigurationManager.AppSettings["CheckOverBudgetMonth"].ToString();
+            string tmp檢查超支明細月 = ConfigurationManager.AppSettings["CheckOverBudgetMonth"].ToString();
             string tmp超支明細可存檔月 = ConfigurationManager.AppSettings["OverBudgetMonthSaveFlag"].ToString();
             string tmpIsUseTriggerCopy = ConfigurationManager.AppSettings["UseTriggerCopy"].ToString();
             #endregion
             var tmpTable = _ItsbPayeeService.SelectAllData();
 
-            Dictionary<string, string> tmpDCO = new Dictionary<string, string>();
+            Dictionary<string, string> tmpDIPayeeAcmNo1 = new Dictionary<string, string>();
             if (!tmpDIM["applyplus"].ToString().Equals("True"))
             {
                 if (decimal.Compare(ConverMoney(tmpDIM["DtsbMoney"].ToString()), ConverMoney(tmpDIM["tsbMoney"].ToString())) > 0) // 比較金額
@@ -668,13 +668,13 @@ namespace approved.Web.Frmapproved_approved
                                 tmpDtsbDecideDtl.tsbHostName = tmpInfo.BtsbHostName;
                                 tmpDtsbDecideDtl.inspect = tmpInfo.Binspect;
                                 tmpDtsbDecideDtl.acmNo1 = tmpDtsbDecideDtl.tsbDecideSeq;
-                                if (tmpDCO.ContainsKey(tmpDtsbDecideDtl.tsbPayeeNo))
+                                if (tmpDIPayeeAcmNo1.ContainsKey(tmpDtsbDecideDtl.tsbPayeeNo))
                                 {
-                                    tmpDtsbDecideDtl.acmNo1 = (tmpDCO[tmpDtsbDecideDtl.tsbPayeeNo]).ToInt();
+                                    tmpDtsbDecideDtl.acmNo1 = (tmpDIPayeeAcmNo1[tmpDtsbDecideDtl.tsbPayeeNo]).ToInt();
                                 }
                                 else
                                 {
-                                    tmpDCO.Add(tmpDtsbDecideDtl.tsbPayeeNo, tmpDtsbDecideDtl.acmNo1.ToString());
+                                    tmpDIPayeeAcmNo1.Add(tmpDtsbDecideDtl.tsbPayeeNo, tmpDtsbDecideDtl.acmNo1.ToString());
                                 }
                                 if (tmpDtsbDecideDtl.tsbMoney > 0 && tmpDtsbDecideDtl.tsbMoney1 > 0)
                                     tmpDtsbDecideDtl.tsbCaseKind = "1";
@@ -690,11 +690,11 @@ namespace approved.Web.Frmapproved_approved
                             if (tmpIsUseTriggerCopy.Equals("0"))
                             {
                                 // 對應定義於 shareFunction01.AutoMapperProfile.tsbDecideDtlProfile (啟動時註冊)
-                                List<shareFunction01.tsbDecideDtlDTO> tmpSDCAA = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
-                                foreach (shareFunction01.tsbDecideDtlDTO fileID7 in tmpSDCAA)
+                                List<shareFunction01.tsbDecideDtlDTO> tmpLS_sharetsbDecideDtlDTO = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
+                                foreach (shareFunction01.tsbDecideDtlDTO tmpsharetsbDecideDtl in tmpLS_sharetsbDecideDtlDTO)
                                 {
-                                    fun08.Delete_AM2_AV2_AM1_AV1(fileID7.tsbYear, fileID7.tsbApplyNo, fileID7.tsbApplySeq, fileID7.tsbDecideNo, fileID7.tsbDecideSeq);
-                                    fun08.Add_AM2_AV2_AM1_AV1(fileID7);
+                                    fun08.Delete_AM2_AV2_AM1_AV1(tmpsharetsbDecideDtl.tsbYear, tmpsharetsbDecideDtl.tsbApplyNo, tmpsharetsbDecideDtl.tsbApplySeq, tmpsharetsbDecideDtl.tsbDecideNo, tmpsharetsbDecideDtl.tsbDecideSeq);
+                                    fun08.Add_AM2_AV2_AM1_AV1(tmpsharetsbDecideDtl);
                                 }
                             }
                             #endregion
@@ -810,7 +810,7 @@ namespace approved.Web.Frmapproved_approved
                                                 tmpdm.tsbMoney1 = 0;
                                                 tmpdm.tsbContractMoney = 0;
                                                 tmpdm.inspect = "0";
-                                                tmpdm.tsbContractDTime = tmpLS_tsbDecideDtlDTO.FirstOrDefault().tsbContractDTime ?? Convert.ToDateTime(DateTime.Now);
+                                                tmpdm.tsbContractDTime = tmpLS_tsbDecideDtlDTO.FirstOrDefault().tsbContractDTime ?? DateTime.Now;
                                                 tmpdm.tsbPlanCode = info.AtsbPlanCode;
                                                 new approvedBase01().Add_AM2_AV2_AM1_AV1(tmpdm);
                                                 #endregion
@@ -845,9 +845,9 @@ namespace approved.Web.Frmapproved_approved
                                 }
                             }
                             // 超出預算控制以 線上實號單案 檢查
-                            if (tmp檢查要填一支明細 == "1")
+                            if (tmp檢查超支明細 == "1")
                             {
-                                string strTmp审睲1 = "";
+                                string strTmp超支明細1 = "";
                                 var Checkadjustinfos = from X in tmpLS_tsbDecideDtlDTO
                                                        group X by new { X.tsbYear, X.tsbPlanCode, X.tsbOutlayCode, X.tsbOutlayYear, X.tsbAccKind, X.tsbBgtDepCode, X.tsbBizCode, X.tsbBgtSourceCode } into g
                                                        select new { tsbYear = g.Key.tsbYear, tsbPlanCode = g.Key.tsbPlanCode, tsbOutlayCode = g.Key.tsbOutlayCode, tsbMoney = g.Sum(s => s.tsbMoney), g.Key.tsbOutlayYear, g.Key.tsbAccKind, g.Key.tsbBgtDepCode, g.Key.tsbBizCode, g.Key.tsbBgtSourceCode };
@@ -858,15 +858,15 @@ namespace approved.Web.Frmapproved_approved
 
                                 foreach (var Checkadjustinfo in Checkadjustinfos)
                                 {
-                                    strTmp审睲1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverVisaBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode, null, 0, false, true);
-                                    if ((strTmp审睲1 ?? "") != "" && strTmp审睲1 != "OK")
-                                        strMsg_tmp1 = strMsg_tmp1 + strTmp审睲1 + Environment.NewLine;
+                                    strTmp超支明細1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverVisaBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode, null, 0, false, true);
+                                    if ((strTmp超支明細1 ?? "") != "" && strTmp超支明細1 != "OK")
+                                        strMsg_tmp1 = strMsg_tmp1 + strTmp超支明細1 + Environment.NewLine;
                                 }
                             }
                             // 超出預算控制以 月實號單案 檢查
-                            if (tmp檢查要填一支明細月 == "1")
+                            if (tmp檢查超支明細月 == "1")
                             {
-                                string strTmp审眳1 = "";
+                                string strTmp超支明細月 = "";
                                 var Checkadjustinfos = from X in tmpLS_tsbDecideDtlDTO
                                                        group X by new { X.tsbYear, X.tsbPlanCode, X.tsbOutlayCode, X.tsbOutlayYear, X.tsbAccKind, X.tsbBgtDepCode, X.tsbBizCode, X.tsbBgtSourceCode } into g
                                                        select new { tsbYear = g.Key.tsbYear, tsbPlanCode = g.Key.tsbPlanCode, tsbOutlayCode = g.Key.tsbOutlayCode.Substring(0, 2), tsbMoney = g.Sum(s => s.tsbMoney), g.Key.tsbOutlayYear, g.Key.tsbAccKind, g.Key.tsbBgtDepCode, g.Key.tsbBizCode, g.Key.tsbBgtSourceCode };
@@ -877,9 +877,9 @@ namespace approved.Web.Frmapproved_approved
 
                                 foreach (var Checkadjustinfo in Checkadjustinfos)
                                 {
-                                    strTmp审眳1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverPayBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode);
-                                    if ((strTmp审眳1 ?? "") != "" && strTmp审眳1 != "OK")
-                                        strMsg_tmp2 = strMsg_tmp2 + strTmp审眳1 + Environment.NewLine;
+                                    strTmp超支明細月 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverPayBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode);
+                                    if ((strTmp超支明細月 ?? "") != "" && strTmp超支明細月 != "OK")
+                                        strMsg_tmp2 = strMsg_tmp2 + strTmp超支明細月 + Environment.NewLine;
                                 }
                             }
                             #endregion
@@ -926,13 +926,13 @@ namespace approved.Web.Frmapproved_approved
                                 tmpDtsbDecideDtl.tsbHostName = tmpInfo.BtsbHostName;
                                 tmpDtsbDecideDtl.inspect = tmpInfo.Binspect;
                                 tmpDtsbDecideDtl.acmNo1 = tmpDtsbDecideDtl.tsbDecideSeq;
-                                if (tmpDCO.ContainsKey(tmpDtsbDecideDtl.tsbPayeeNo))
+                                if (tmpDIPayeeAcmNo1.ContainsKey(tmpDtsbDecideDtl.tsbPayeeNo))
                                 {
-                                    tmpDtsbDecideDtl.acmNo1 = (tmpDCO[tmpDtsbDecideDtl.tsbPayeeNo]).ToInt();
+                                    tmpDtsbDecideDtl.acmNo1 = (tmpDIPayeeAcmNo1[tmpDtsbDecideDtl.tsbPayeeNo]).ToInt();
                                 }
                                 else
                                 {
-                                    tmpDCO.Add(tmpDtsbDecideDtl.tsbPayeeNo, tmpDtsbDecideDtl.acmNo1.ToString());
+                                    tmpDIPayeeAcmNo1.Add(tmpDtsbDecideDtl.tsbPayeeNo, tmpDtsbDecideDtl.acmNo1.ToString());
                                 }
                                 if (tmpDtsbDecideDtl.tsbMoney > 0 && tmpDtsbDecideDtl.tsbMoney1 > 0)
                                     tmpDtsbDecideDtl.tsbCaseKind = "1";
@@ -941,14 +941,14 @@ namespace approved.Web.Frmapproved_approved
                                 tmpDtsbDecideDtl.tsbMoneyTotal = (tmpDtsbDecideDtl.tsbMoney + tmpDtsbDecideDtl.tsbMoney1);
                                 tmpLS_tsbDecideDtlDTO.Add(tmpDtsbDecideDtl);
                                 tmpLS_tsbDecideDtlDTO2.Add(tmpDtsbDecideDtl);
-                                Dictionary<string, object> copy_files = new Dictionary<string, object>();
-                                copy_files.Add("tsbYear", tmpDtsbDecideDtl.tsbYear);
-                                copy_files.Add("tsbApplyNo", tmpDtsbDecideDtl.tsbApplyNo);
-                                copy_files.Add("tsbApplySeq", tmpDtsbDecideDtl.tsbApplySeq);
-                                copy_files.Add("tsbDecideNo", tmpDtsbDecideDtl.tsbDecideNo);
-                                copy_files.Add("tsbDecideSeq", tmpDtsbDecideDtl.tsbDecideSeq);
+                                Dictionary<string, object> tmpDIKeys = new Dictionary<string, object>();
+                                tmpDIKeys.Add("tsbYear", tmpDtsbDecideDtl.tsbYear);
+                                tmpDIKeys.Add("tsbApplyNo", tmpDtsbDecideDtl.tsbApplyNo);
+                                tmpDIKeys.Add("tsbApplySeq", tmpDtsbDecideDtl.tsbApplySeq);
+                                tmpDIKeys.Add("tsbDecideNo", tmpDtsbDecideDtl.tsbDecideNo);
+                                tmpDIKeys.Add("tsbDecideSeq", tmpDtsbDecideDtl.tsbDecideSeq);
                                 var dt = tmpLS_tsbDecideDtlDTO.LinqQueryToDataTable();
-                                StrSql_U = StrSql_U + fun06.getExtra_UpdateData("tsbDecideDtl", copy_files, dt);
+                                StrSql_U = StrSql_U + fun06.getExtra_UpdateData("tsbDecideDtl", tmpDIKeys, dt);
                             }
 
                             #region 啟用未建TRIGGER加值就要先拿掉，避免重複複製
@@ -979,11 +979,11 @@ namespace approved.Web.Frmapproved_approved
                             if (tmpIsUseTriggerCopy.Equals("0"))
                             {
                                 // 對應定義於 shareFunction01.AutoMapperProfile.tsbDecideDtlProfile (啟動時註冊)
-                                List<shareFunction01.tsbDecideDtlDTO> tmpSDCAA = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
-                                foreach (shareFunction01.tsbDecideDtlDTO fileID7 in tmpSDCAA)
+                                List<shareFunction01.tsbDecideDtlDTO> tmpLS_sharetsbDecideDtlDTO = AutoMapper.Mapper.Map<List<shareFunction01.tsbDecideDtlDTO>>(tmpLS_tsbDecideDtlDTO);
+                                foreach (shareFunction01.tsbDecideDtlDTO tmpsharetsbDecideDtl in tmpLS_sharetsbDecideDtlDTO)
                                 {
-                                    fun08.Delete_AM2_AV2_AM1_AV1(fileID7.tsbYear, fileID7.tsbApplyNo, fileID7.tsbApplySeq, fileID7.tsbDecideNo, fileID7.tsbDecideSeq);
-                                    fun08.Add_AM2_AV2_AM1_AV1(fileID7);
+                                    fun08.Delete_AM2_AV2_AM1_AV1(tmpsharetsbDecideDtl.tsbYear, tmpsharetsbDecideDtl.tsbApplyNo, tmpsharetsbDecideDtl.tsbApplySeq, tmpsharetsbDecideDtl.tsbDecideNo, tmpsharetsbDecideDtl.tsbDecideSeq);
+                                    fun08.Add_AM2_AV2_AM1_AV1(tmpsharetsbDecideDtl);
                                 }
                             }
                             #endregion
@@ -1101,7 +1101,7 @@ namespace approved.Web.Frmapproved_approved
                                                 tmpdm.tsbMoney1 = 0;
                                                 tmpdm.tsbContractMoney = 0;
                                                 tmpdm.inspect = "0";
-                                                tmpdm.tsbContractDTime = tmpLS_tsbDecideDtlDTO.FirstOrDefault().tsbContractDTime ?? Convert.ToDateTime(DateTime.Now);
+                                                tmpdm.tsbContractDTime = tmpLS_tsbDecideDtlDTO.FirstOrDefault().tsbContractDTime ?? DateTime.Now;
                                                 tmpdm.tsbPlanCode = info.AtsbPlanCode;
                                                 new approvedBase01().Add_AM2_AV2_AM1_AV1(tmpdm);
                                                 #endregion
@@ -1137,9 +1137,9 @@ namespace approved.Web.Frmapproved_approved
                                 }
                             }
                             // 超出預算控制以 線上實號單案 檢查
-                            if (tmp檢查要填一支明細 == "1")
+                            if (tmp檢查超支明細 == "1")
                             {
-                                string strTmp审睲1 = "";
+                                string strTmp超支明細1 = "";
                                 var Checkadjustinfos = from X in tmpLS_tsbDecideDtlDTO2
                                                        group X by new { X.tsbYear, X.tsbPlanCode, X.tsbOutlayCode, X.tsbOutlayYear, X.tsbAccKind, X.tsbBgtDepCode, X.tsbBizCode, X.tsbBgtSourceCode } into g
                                                        select new { tsbYear = g.Key.tsbYear, tsbPlanCode = g.Key.tsbPlanCode, tsbOutlayCode = g.Key.tsbOutlayCode, tsbMoney = g.Sum(s => s.tsbMoney), g.Key.tsbOutlayYear, g.Key.tsbAccKind, g.Key.tsbBgtDepCode, g.Key.tsbBizCode, g.Key.tsbBgtSourceCode };
@@ -1150,15 +1150,15 @@ namespace approved.Web.Frmapproved_approved
 
                                 foreach (var Checkadjustinfo in Checkadjustinfos)
                                 {
-                                    strTmp审睲1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverVisaBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode, null, 0, false, true);
-                                    if ((strTmp审睲1 ?? "") != "" && strTmp审睲1 != "OK")
-                                        strMsg_tmp1 = strMsg_tmp1 + strTmp审睲1 + Environment.NewLine;
+                                    strTmp超支明細1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverVisaBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode, null, 0, false, true);
+                                    if ((strTmp超支明細1 ?? "") != "" && strTmp超支明細1 != "OK")
+                                        strMsg_tmp1 = strMsg_tmp1 + strTmp超支明細1 + Environment.NewLine;
                                 }
                             }
                             // 超出預算控制以 月實號單案 檢查
-                            if (tmp檢查要填一支明細月 == "1")
+                            if (tmp檢查超支明細月 == "1")
                             {
-                                string strTmp审眳1 = "";
+                                string strTmp超支明細月 = "";
                                 var Checkadjustinfos = from X in tmpLS_tsbDecideDtlDTO
                                                        group X by new { X.tsbYear, X.tsbPlanCode, X.tsbOutlayCode, X.tsbOutlayYear, X.tsbAccKind, X.tsbBgtDepCode, X.tsbBizCode, X.tsbBgtSourceCode } into g
                                                        select new { tsbYear = g.Key.tsbYear, tsbPlanCode = g.Key.tsbPlanCode, tsbOutlayCode = g.Key.tsbOutlayCode.Substring(0, 2), tsbMoney = g.Sum(s => s.tsbMoney), g.Key.tsbOutlayYear, g.Key.tsbAccKind, g.Key.tsbBgtDepCode, g.Key.tsbBizCode, g.Key.tsbBgtSourceCode };
@@ -1169,9 +1169,9 @@ namespace approved.Web.Frmapproved_approved
 
                                 foreach (var Checkadjustinfo in Checkadjustinfos)
                                 {
-                                    strTmp审眳1 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverPayBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode);
-                                    if ((strTmp审眳1 ?? "") != "" && strTmp审眳1 != "OK")
-                                        strMsg_tmp2 = strMsg_tmp2 + strTmp审眳1 + Environment.NewLine;
+                                    strTmp超支明細月 = DB.LSBAct.DAT.CheckBudget.FrieActCheckOverPayBudget(null, null, 0, tmpNowMonth, Checkadjustinfo.tsbYear, null, Checkadjustinfo.tsbPlanCode, (Checkadjustinfo.tsbOutlayYear).ToInt(), Checkadjustinfo.tsbOutlayCode, Checkadjustinfo.tsbBizCode, Checkadjustinfo.tsbBgtSourceCode, Checkadjustinfo.tsbAccKind, Checkadjustinfo.tsbBgtDepCode);
+                                    if ((strTmp超支明細月 ?? "") != "" && strTmp超支明細月 != "OK")
+                                        strMsg_tmp2 = strMsg_tmp2 + strTmp超支明細月 + Environment.NewLine;
                                 }
                             }
                             #endregion
@@ -1210,8 +1210,7 @@ namespace approved.Web.Frmapproved_approved
 
                             if (StrMsg_U.Equals(""))
                             {
-                                string script = "";
-                                script = @"
+                                string script = @"
 setTimeout(function(){
    alert('資料更新成功！');
     parent.location.href = parent.location.href + encodeURI('&WIN=0');
@@ -1223,8 +1222,7 @@ setTimeout(function(){
                             }
                             else
                             {
-                                string strsavev = "【存檔成功】" + Environment.NewLine;
-                                JavaScriptExt.Alert(strsavev + StrMsg_U);
+                                JavaScriptExt.Alert("【存檔成功】" + Environment.NewLine + StrMsg_U);
                             }
 
                         }
@@ -1316,8 +1314,7 @@ setTimeout(function(){
                         if (bigOK)
                         {
                             TS.Complete();  //存檔執行
-                            string script = "";
-                            script = @"
+                            string script = @"
 setTimeout(function(){
    alert('刪除成功！');
     parent.location.href = parent.location.href + encodeURI('&WIN=0');
@@ -1426,12 +1423,12 @@ setTimeout(function(){
                 else
                 {
                     #region 參考可用的變數
-                    var tmpApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == ConverInt(DefYear.ToString()) & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString())
+                    var tmpApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == DefYear & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString())
                           & x.AtsbApplySeq == ConverInt(ddlApplyDtlData.SelectedValue)).FirstOrDefault();
                     int tmpBtsbDecideSeq = 0;
                     if (tmpLS_approvedModify01DTO.Count > 0)
                     {
-                        tmpBtsbDecideSeq = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == ConverInt(DefYear.ToString()) & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString())).Max(s => s.BtsbDecideSeq);
+                        tmpBtsbDecideSeq = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == DefYear & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString())).Max(s => s.BtsbDecideSeq);
                     }
                     var tmp_tsbPayeeT = JsonConvert.DeserializeObject<DataTable>(txtPayeeReturnData.Text);
 
@@ -1477,7 +1474,7 @@ setTimeout(function(){
                             tmpDataModel.BtsbContractMoney = ConverMoney(tmpDI["EtsbContractMoney"].ToString());
                             tmpDataModel.Binspect = tmpDI["Einspect"].ToString();
                             tmpDataModel.BtsbHostName = tmpDI["EtsbHostName"].ToString();
-                            tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? Convert.ToDateTime(DateTime.Now) : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
+                            tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? DateTime.Now : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
                             tmpDataModel.BtsbPlanCode = tmpDI["tsbPlanCode"].ToString();
                             tmpDataModel.BtsbAccKind = tmpDataModel.AtsbAccKind;
                             tmpDataModel.BtsbBgtSourceCode = tmpDataModel.AtsbBgtSourceCode;
@@ -1520,7 +1517,7 @@ setTimeout(function(){
                         tmpDataModel.BtsbContractMoney = ConverMoney(tmpDI["EtsbContractMoney"].ToString());
                         tmpDataModel.Binspect = tmpDI["Einspect"].ToString();
                         tmpDataModel.BtsbHostName = tmpDI["EtsbHostName"].ToString();
-                        tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? Convert.ToDateTime(DateTime.Now) : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
+                        tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? DateTime.Now : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
                         tmpDataModel.BtsbPlanCode = tmpDI["tsbPlanCode"].ToString();
                         tmpDataModel.BtsbBgtSourceCode = tmpDataModel.AtsbBgtSourceCode;
                         tmpDataModel.BtsbBgtDepCode = tmpDataModel.AtsbBgtDepCode;
@@ -1558,7 +1555,7 @@ setTimeout(function(){
                         tmpDataModel.BtsbContractMoney = ConverMoney(tmpDI["EtsbContractMoney"].ToString());
                         tmpDataModel.Binspect = tmpDI["Einspect"].ToString();
                         tmpDataModel.BtsbHostName = tmpDI["EtsbHostName"].ToString();
-                        tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? Convert.ToDateTime(DateTime.Now) : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
+                        tmpDataModel.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? DateTime.Now : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
                         tmpDataModel.BtsbPlanCode = tmpDI["tsbPlanCode"].ToString();
                         tmpDataModel.BtsbAccKind = tmpDataModel.AtsbAccKind;
                         tmpDataModel.BtsbBgtSourceCode = tmpDataModel.AtsbBgtSourceCode;
@@ -1651,7 +1648,7 @@ setTimeout(function(){
                 else
                 {
                     #region 參考可用的變數
-                    approvedModify01DTO tmptonowApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == ConverInt(DefYear.ToString()) & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString()) & x.AtsbApplySeq == ConverInt(ddlApplyDtlData.SelectedValue) & x.BtsbDecideNo == ConverInt(tmpDIM["tsbDecideNo"].ToString()) & x.BtsbDecideSeq == ConverInt(tmpDI["tsbDecideSeq"].ToString())).FirstOrDefault();
+                    approvedModify01DTO tmptonowApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == DefYear & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString()) & x.AtsbApplySeq == ConverInt(ddlApplyDtlData.SelectedValue) & x.BtsbDecideNo == ConverInt(tmpDIM["tsbDecideNo"].ToString()) & x.BtsbDecideSeq == ConverInt(tmpDI["tsbDecideSeq"].ToString())).FirstOrDefault();
                     if (tmptonowApplyInfo == null)
                     {
                         JavaScriptExt.Alert("尚未選擇要修改的項目");
@@ -1699,7 +1696,7 @@ setTimeout(function(){
                         tmptonowApplyInfo.BtsbContractMoney = ConverMoney(tmpDI["EtsbContractMoney"].ToString());
                         tmptonowApplyInfo.Binspect = tmpDI["Einspect"].ToString();
                         tmptonowApplyInfo.BtsbHostName = tmpDI["EtsbHostName"].ToString();
-                        tmptonowApplyInfo.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? Convert.ToDateTime(DateTime.Now) : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
+                        tmptonowApplyInfo.BtsbContractDTime = string.IsNullOrEmpty(tmpDI["tsbContractDTime"].ToString()) ? DateTime.Now : ConvertoAD(tmpDI["tsbContractDTime"].ToString());
                         var data = tmpLS_approvedModify01DTO.Where(x => x.BtsbDecideSeq != 0);
                         (FormView1.FindControl("txtDtsbMoney") as TextBox).Text = String.Format("{0:N0}", data.Sum(x => ConverMoney(x.BtsbMoney)));
                         GridView1.DataSource = data;
@@ -1722,7 +1719,7 @@ setTimeout(function(){
             Dictionary<string, string> tmpDIM = new Dictionary<string, string>();
             FormView1.GetControlsValue(tmpDIM);
 
-            var tmptonowApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == ConverInt(DefYear.ToString()) & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString()) & x.AtsbApplySeq == ConverInt(ddlApplyDtlData.SelectedValue) & x.BtsbDecideNo == ConverInt(tmpDIM["tsbDecideNo"].ToString()) & x.BtsbDecideSeq == ConverInt(tmpDI["tsbDecideSeq"].ToString())).FirstOrDefault();
+            var tmptonowApplyInfo = tmpLS_approvedModify01DTO.Where(x => x.AtsbYear == DefYear & x.AtsbApplyNo == ConverInt(tmpDIM["tsbApplyNo"].ToString()) & x.AtsbApplySeq == ConverInt(ddlApplyDtlData.SelectedValue) & x.BtsbDecideNo == ConverInt(tmpDIM["tsbDecideNo"].ToString()) & x.BtsbDecideSeq == ConverInt(tmpDI["tsbDecideSeq"].ToString())).FirstOrDefault();
             if (tmptonowApplyInfo == null)
             {
                 JavaScriptExt.Alert("尚未選擇要修改的項目");
@@ -1781,7 +1778,7 @@ setTimeout(function(){
                     _codOutlayCode = _codOutlayCodeService.SelectAllData().ToList<codOutlayCodeDTO>();
                     ViewState["outLayCode"] = _codOutlayCode;
                 }
-                int? tmpSelectYear = StrFun.atoi(DefYear);
+                int? tmpSelectYear = DefYear;
                 if ((CarryOver ?? "0") == "1" | (CarryOver ?? "0") == "2")
                 {
                     if (tmpLS_approvedModify01DTO.Count > 0)
@@ -1819,10 +1816,8 @@ setTimeout(function(){
                     return tmpValue;
                 else
                 {
-                    string strreturn = "";
                     DropDownList tmpDDL = form1.FindControl(tmpddlName) as DropDownList;
-                    strreturn = tmpDDL.Items.FindByValue(tmpValue).Text.Replace("]", "").Replace("[", "");
-                    return strreturn;
+                    return tmpDDL.Items.FindByValue(tmpValue).Text.Replace("]", "").Replace("[", "");
                 }
             }
         }
@@ -1881,8 +1876,7 @@ setTimeout(function(){
         public DateTime? ConvertoAD(string tmpDateString)
         {
             DateTime tmpdate;
-            bool bo = tmpDateString.IsValidDate(out tmpdate);
-            if (bo)
+            if (tmpDateString.IsValidDate(out tmpdate))
                 return tmpdate;
             else
                 return DateTime.Now;
@@ -1903,7 +1897,7 @@ setTimeout(function(){
             if (tmptsbDecide == null)
             {
                 tsbDecideDTO tmpInfo = new tsbDecideDTO();
-                tmpInfo.tsbYear = ConverInt(DefYear);
+                tmpInfo.tsbYear = DefYear;
                 tmpInfo.tsbApplyNo = ConverInt(tmpDIM["tsbApplyNo"]);
                 tmpInfo.tsbDecideNo = ConverInt(tmpDIM["tsbDecideNo"].ToString());
                 tmpInfo.tsbDecideDate = StringExt.GetDateTimeNullable(FormView1.GetControlValue("txttsbDecideDate", EnumExt.ControlValueType.文字方塊));
@@ -1921,7 +1915,7 @@ setTimeout(function(){
             }
             else
             {
-                tmptsbDecide.tsbYear = ConverInt(DefYear);
+                tmptsbDecide.tsbYear = DefYear;
                 tmptsbDecide.tsbApplyNo = ConverInt(tmpDIM["tsbApplyNo"]);
                 tmptsbDecide.tsbDecideNo = ConverInt(tmpDIM["tsbDecideNo"].ToString());
                 tmptsbDecide.tsbDecideDate = StringExt.GetDateTimeNullable(FormView1.GetControlValue("txttsbDecideDate", EnumExt.ControlValueType.文字方塊));
@@ -1929,7 +1923,7 @@ setTimeout(function(){
                 tmptsbDecide.tsbWorkUserNo = tmpDIM["BtsbWorkUserNo"].ToString();
                 tmptsbDecide.tsbMoney = ConverMoney(tmpDIM["DtsbMoney"].ToString());
                 tmptsbDecide.tsbMemo = tmpDIM["DtsbMemo"].ToString();
-                tmptsbDecide.tsbModifyDTime = Convert.ToDateTime(DateTime.Now);
+                tmptsbDecide.tsbModifyDTime = DateTime.Now;
                 tmptsbDecide.tsbModifyUser = Session["default_UserName"].ToString();
                 tmptsbDecide.tsbDecideFlag = tmpDIM["tsbDecideFlag"].ToString();
 
