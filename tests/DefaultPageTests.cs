@@ -269,7 +269,7 @@ namespace approved.Tests
                 var page = (ajax02)FormatterServices.GetUninitializedObject(typeof(ajax02));
                 var x = applyNoAndCheck.Split(':');
                 var items = new List<ajax02.tsbDecide> { new ajax02.tsbDecide { ApplyNo = x[0], DecideNo = "1", IsCheck = x[1] } };
-                return ConfigurationManager.AppSettings["UseTriggerCopy"] + page.getapplyDtluseOulaycode(items, 115, user);
+                return ConfigurationManager.AppSettings["UseTriggerCopy"] + page.updateDecidePassFlag(items, 115, user);
             }
         }
 

@@ -197,10 +197,10 @@ namespace approved.Web.Frmapproved_approved
                     // 消除clientID起始 tab 名稱
                     string ControlName = c.ClientID.Substring(3);
                     //從相對應key值找出 value         
-                    KeyValuePair<string, string> kHdc = Search.Where(x => x.Key.Contains(ControlName)).FirstOrDefault();
+                    KeyValuePair<string, string> SearchItem = Search.Where(x => x.Key.Contains(ControlName)).FirstOrDefault();
                     if (c is TextBox)
                     {
-                        ((TextBox)c).Text = kHdc.Value;
+                        ((TextBox)c).Text = SearchItem.Value;
                     }
                 }
             }
@@ -292,7 +292,7 @@ namespace approved.Web.Frmapproved_approved
                 txtReturnData.Text = Re;
                 txtMessage.Text = "已選取【" + result.Count + "】筆資料";
 
-                // 關閉彈出的瀏灠器, kendowidow
+                // 關閉彈出的瀏灠器, kendoWindow
                 String js = @"
 setTimeout(function(){
     //alert('資料更新成功！');

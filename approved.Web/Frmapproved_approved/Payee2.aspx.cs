@@ -122,8 +122,8 @@ namespace approved.Web.Frmapproved_approved
                 else
                 {
                     // A fresh open on the first page drops the old filter, so the pop-up starts
-                    // unfiltered. Clear() empties the Session dictionary in place, so line 141
-                    // then refills it from the controls.
+                    // unfiltered. Clear() empties the Session dictionary in place, so the empty-filter
+                    // check below then refills it from the controls.
                     if (SearchValue != null && SearchValue.Count > 0 && this.PageBar.PageIndex == 0) { SearchValue.Clear(); }
                     else SetSearchValue(SearchValue);
                 }
@@ -313,10 +313,10 @@ namespace approved.Web.Frmapproved_approved
                     // 消除clientID起始 tab 名稱
                     string ControlName = c.ClientID.Substring(3);
                     //從相對應key值找出 value         
-                    KeyValuePair<string, string> kHdc = Search.Where(x => x.Key.Contains(ControlName)).FirstOrDefault();
+                    KeyValuePair<string, string> SearchItem = Search.Where(x => x.Key.Contains(ControlName)).FirstOrDefault();
                     if (c is TextBox)
                     {
-                        ((TextBox)c).Text = kHdc.Value;
+                        ((TextBox)c).Text = SearchItem.Value;
                     }
                 }
             }
@@ -397,7 +397,7 @@ namespace approved.Web.Frmapproved_approved
                 txtReturnData.Text = Re;
                 txtMessage.Text = "已選取【" + result.Count + "】筆資料";
 
-                // 關閉彈出的瀏灠器, kendowidow
+                // 關閉彈出的瀏灠器, kendoWindow
                 String js = @"
 setTimeout(function(){
     //alert('資料更新成功！');
@@ -468,11 +468,11 @@ setTimeout(function(){
         protected void setPayeeData(Dictionary<string, string> selectPayeedata) {
             if (selectPayeedata != null)
             {
-                foreach (var dic in selectPayeedata.Keys) {
+                foreach (var payeeJson in selectPayeedata.Keys) {
 
                     ListItem anItem = new ListItem();
-                    anItem.Text = selectPayeedata[dic].ToString();
-                    anItem.Value = dic;
+                    anItem.Text = selectPayeedata[payeeJson];
+                    anItem.Value = payeeJson;
 
                     if (!LSBPayeeItem.Items.Contains(anItem))
                     {

@@ -27,7 +27,7 @@ namespace approved.Web.Frmapproved_approved
             if (!tmpArray.Equals(""))
             {
                 List<tsbDecide> tmpLS_tsbDecide = Newtonsoft.Json.JsonConvert.DeserializeObject<List<tsbDecide>>(tmpArray);
-                string res = getapplyDtluseOulaycode(tmpLS_tsbDecide, tmptsbYear, tmpPassUser);
+                string res = updateDecidePassFlag(tmpLS_tsbDecide, tmptsbYear, tmpPassUser);
                 Response.Write(res);
             }
         }
@@ -43,7 +43,7 @@ namespace approved.Web.Frmapproved_approved
             public string DecideNo { get; set; }
             public string IsCheck { get; set; }
         }
-        public string getapplyDtluseOulaycode(List<tsbDecide> tmpLS_tsbDecide, int tmptsbYear, string tmpPassUser)
+        public string updateDecidePassFlag(List<tsbDecide> tmpLS_tsbDecide, int tmptsbYear, string tmpPassUser)
         {
             string UseTriggerCopy = System.Configuration.ConfigurationManager.AppSettings["UseTriggerCopy"].ToString();
             ResultClass Results = new ResultClass();

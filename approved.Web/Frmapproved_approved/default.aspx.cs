@@ -215,7 +215,6 @@ namespace approved.Web.Frmapproved_approved
 
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            GridView gView = (GridView)sender;
             GridViewRow gRow = e.Row;
 
             tsbApplyDTO Dto = gRow.DataItem as tsbApplyDTO;
@@ -237,10 +236,10 @@ namespace approved.Web.Frmapproved_approved
                     }
                     else
                     {
-                        string tmp = url.Replace("&WIN=0", "");
-                        string tmp1 = url.IndexOf("?") > -1 ? "&" : "?";
-                        string tmp2 = string.Format("selectedIndex={0}", gRow.RowIndex);
-                        _url = tmp + tmp1 + tmp2;
+                        string tmpUrl = url.Replace("&WIN=0", "");
+                        string tmpSeparator = url.IndexOf("?") > -1 ? "&" : "?";
+                        string tmpSelectedIndex = string.Format("selectedIndex={0}", gRow.RowIndex);
+                        _url = tmpUrl + tmpSeparator + tmpSelectedIndex;
                     }
 
                     //包含了頁碼,若非第一頁需將其替換成第0頁
@@ -261,8 +260,8 @@ namespace approved.Web.Frmapproved_approved
 
 
                 //工具提示
-                var Website = Dto.tsbYear + "_" + Dto.tsbApplyNo + "_" + Dto.tsbDecideNo;
-                gRow.SetControlToolTip(Website.ToString());
+                var tmpToolTip = Dto.tsbYear + "_" + Dto.tsbApplyNo + "_" + Dto.tsbDecideNo;
+                gRow.SetControlToolTip(tmpToolTip);
             }
         }
 
@@ -389,18 +388,17 @@ namespace approved.Web.Frmapproved_approved
             ddltsbPlanCode.Items.Clear();
             ddltsbPlanCode.Enabled = true;
             int? tmpSelectYear = ToolsFun.StrFun.atoi(Session["default_Year"]);
-            var OutlayGroup = _codePlanCodeService.SelectAllData().Where(x => x.codCodeVer == tmpSelectYear && tmpSelectYear != null);
+            var tmpPlanCodes = _codePlanCodeService.SelectAllData().Where(x => x.codCodeVer == tmpSelectYear && tmpSelectYear != null);
             ddltsbPlanCode.Items.Add(new ListItem("....................", ""));
             //計畫代碼資料
-            foreach (var item in OutlayGroup)
+            foreach (var item in tmpPlanCodes)
             {
-                var tmpItem = item;
-                tmpItem.plnPlanName = "[" + tmpItem.plnPlanCode + "] " + tmpItem.plnPlanName;
+                item.plnPlanName = "[" + item.plnPlanCode + "] " + item.plnPlanName;
 
-                ListItem DDLItem = new ListItem(tmpItem.plnPlanName, tmpItem.plnPlanCode);
-                if (tmpItem.plnLevelEnd != 99)
+                ListItem DDLItem = new ListItem(item.plnPlanName, item.plnPlanCode);
+                if (item.plnLevelEnd != 99)
                     DDLItem.Value = "0";
-                else if (tmpItem.plnLevel == 2)
+                else if (item.plnLevel == 2)
                     DDLItem.Text = "　" + DDLItem.Text;
                 this.ddltsbPlanCode.Items.Add(DDLItem);
             }
@@ -483,7 +481,6 @@ namespace approved.Web.Frmapproved_approved
         public string PlanCodeFormat(string tsbPlanCode, string BgtYear)
         {
             //預算年度
-            int tmpSelectYear = ToolsFun.StrFun.atoi(Session["default_Year"]);
             int tmpBgtYear = ToolsFun.StrFun.atoi(BgtYear);
             if (tsbPlanCode.Equals(""))
             {
