@@ -117,8 +117,7 @@ WHERE A.tsbPassFlag='1'
                         new  System.Data.SqlClient.SqlParameter("@tsbApplyNo",     tmptsbApplyNo)       
                         };
            
-            System.Data.DataTable myDataTable = MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
-            return myDataTable;
+            return MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
 
         }
          /// <summary>
@@ -202,8 +201,7 @@ WHERE
                         new  System.Data.SqlClient.SqlParameter("@tsbApplyNo",     tmptsbApplyNo)       
                         };
            
-            System.Data.DataTable myDataTable = MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
-            return myDataTable;
+            return MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
 
         }
         /// <summary>
@@ -250,8 +248,7 @@ WHERE
                         };
            
 
-            System.Data.DataTable myDataTable = MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
-            return myDataTable;
+            return MyLibrary.DataBaseExt.SelectQueryData(sqltxt, sqlParameter1);
 
         }  
         /// <summary>

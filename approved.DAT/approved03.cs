@@ -62,7 +62,7 @@ namespace approved.DAT
             // Passing null here sends DBNull, which lets ISNULL(@acmNo1,@tsbDecideSeq) in the
             // queries pick tsbDecideSeq. When that happens, acvNo1 is matched against 1 instead of
             // tsbDecideSeq.
-            parameters[5] = new SqlParameter("@acmNo1", (object)   DBNullValueorStringIfNotNull(tmpacmNo1));
+            parameters[5] = new SqlParameter("@acmNo1", DBNullValueIfNull(tmpacmNo1));
  
             DataBaseExt.SelectQueryData(tmpQuery, parameters);
         }
@@ -76,8 +76,8 @@ namespace approved.DAT
         /// <summary>
         /// Add_AM2_AV2_AM1_AV1 新增決標分期表資料
         /// </summary>
-        /// <param name="tmptsbDecideDtlDTO"> 請購案號 支援再簽決標</param>
-        public void Add_AM2_AV2_AM1_AV1(tsbDecideDtlT.Domain.tsbDecideDtl tmptsbDecideDtlDTO
+        /// <param name="tmptsbDecideDtl"> 請購案號 支援再簽決標</param>
+        public void Add_AM2_AV2_AM1_AV1(tsbDecideDtlT.Domain.tsbDecideDtl tmptsbDecideDtl
             )
         {
 
@@ -102,55 +102,49 @@ namespace approved.DAT
 
 
 
-            List<SqlParameter> parameters = new List<SqlParameter>();
-
-
-            // Every DTO field goes through DBNullValueorStringIfNotNull, so null properties reach
+            // Every DTO field goes through DBNullValueIfNull, so null properties reach
             // SQL as NULL. Some of these parameters are bound but never referenced by the query
             // text.
             SqlParameter[] commandParameters =
             {
-                                       new SqlParameter("@tsbYear", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbYear  )),
-                                       new SqlParameter("@tsbApplyNo", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbApplyNo  )),
-                                       new SqlParameter("@tsbApplySeq", DBNullValueorStringIfNotNull (tmptsbDecideDtlDTO.tsbApplySeq )),
-                                       new SqlParameter("@tsbDecideNo",DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbDecideNo  )),
-                                       new SqlParameter("@tsbDecideSeq",DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbDecideSeq )),
-                                       new SqlParameter("@tsbBgtKind", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBgtKind )),
-                                       new SqlParameter("@tsbBgtYear", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBgtYear  )),
-                                       new SqlParameter("@tsbBgtMonth", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBgtMonth )),
+                                       new SqlParameter("@tsbYear", DBNullValueIfNull ( tmptsbDecideDtl.tsbYear  )),
+                                       new SqlParameter("@tsbApplyNo", DBNullValueIfNull ( tmptsbDecideDtl.tsbApplyNo  )),
+                                       new SqlParameter("@tsbApplySeq", DBNullValueIfNull (tmptsbDecideDtl.tsbApplySeq )),
+                                       new SqlParameter("@tsbDecideNo",DBNullValueIfNull ( tmptsbDecideDtl.tsbDecideNo  )),
+                                       new SqlParameter("@tsbDecideSeq",DBNullValueIfNull (  tmptsbDecideDtl.tsbDecideSeq )),
+                                       new SqlParameter("@tsbBgtKind", DBNullValueIfNull (  tmptsbDecideDtl.tsbBgtKind )),
+                                       new SqlParameter("@tsbBgtYear", DBNullValueIfNull (  tmptsbDecideDtl.tsbBgtYear  )),
+                                       new SqlParameter("@tsbBgtMonth", DBNullValueIfNull (  tmptsbDecideDtl.tsbBgtMonth )),
 
-                                       new SqlParameter("@tsbPayeeKind", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbPayeeKind  )),
-                                       new SqlParameter("@tsbPayeeNo",DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbPayeeNo )),
-                                       new SqlParameter("@tsbPayeeName",  DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbPayeeName )),
-
-
-                                       new SqlParameter("@tsbOutlayYear", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbOutlayYear )),
-                                       new SqlParameter("@tsbOutlayCode", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbOutlayCode  )),
-                                       new SqlParameter("@tsbBgtSourceCode", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBgtSourceCode  )),
-                                       new SqlParameter("@tsbAccKind", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbAccKind  )),
-                                       new SqlParameter("@tsbBizCode",  DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBizCode )),
+                                       new SqlParameter("@tsbPayeeKind", DBNullValueIfNull ( tmptsbDecideDtl.tsbPayeeKind  )),
+                                       new SqlParameter("@tsbPayeeNo",DBNullValueIfNull (  tmptsbDecideDtl.tsbPayeeNo )),
+                                       new SqlParameter("@tsbPayeeName",  DBNullValueIfNull (  tmptsbDecideDtl.tsbPayeeName )),
 
 
+                                       new SqlParameter("@tsbOutlayYear", DBNullValueIfNull (  tmptsbDecideDtl.tsbOutlayYear )),
+                                       new SqlParameter("@tsbOutlayCode", DBNullValueIfNull (  tmptsbDecideDtl.tsbOutlayCode  )),
+                                       new SqlParameter("@tsbBgtSourceCode", DBNullValueIfNull (  tmptsbDecideDtl.tsbBgtSourceCode  )),
+                                       new SqlParameter("@tsbAccKind", DBNullValueIfNull ( tmptsbDecideDtl.tsbAccKind  )),
+                                       new SqlParameter("@tsbBizCode",  DBNullValueIfNull (  tmptsbDecideDtl.tsbBizCode )),
 
-                                       new SqlParameter("@tsbMoney", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbMoney  )),
-                                       new SqlParameter("@tsbMoney1", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbMoney1 )),
-                                       new SqlParameter("@tsbMoneyTotal",  DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbMoneyTotal )),
-                                       new SqlParameter("@tsbMemo", DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbMemo )),
-                                       new SqlParameter("@tsbContractDTime", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbContractDTime  )),
 
-                                       new SqlParameter("@tsbPlanCode", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbPlanCode  )),
-                                       new SqlParameter("@tsbBgtDepCode",  DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbBgtDepCode )),
-                                       new SqlParameter("@tsbHostName", DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbHostName  )),
-                                      new SqlParameter("@tsbCaseKind",  DBNullValueorStringIfNotNull (  tmptsbDecideDtlDTO.tsbCaseKind )),
-                                      new SqlParameter("@inspect",  DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.inspect )),
-                                       new SqlParameter("@tsbContractMoney",  DBNullValueorStringIfNotNull ( tmptsbDecideDtlDTO.tsbContractMoney ))
+
+                                       new SqlParameter("@tsbMoney", DBNullValueIfNull (  tmptsbDecideDtl.tsbMoney  )),
+                                       new SqlParameter("@tsbMoney1", DBNullValueIfNull (  tmptsbDecideDtl.tsbMoney1 )),
+                                       new SqlParameter("@tsbMoneyTotal",  DBNullValueIfNull (  tmptsbDecideDtl.tsbMoneyTotal )),
+                                       new SqlParameter("@tsbMemo", DBNullValueIfNull (  tmptsbDecideDtl.tsbMemo )),
+                                       new SqlParameter("@tsbContractDTime", DBNullValueIfNull ( tmptsbDecideDtl.tsbContractDTime  )),
+
+                                       new SqlParameter("@tsbPlanCode", DBNullValueIfNull ( tmptsbDecideDtl.tsbPlanCode  )),
+                                       new SqlParameter("@tsbBgtDepCode",  DBNullValueIfNull (  tmptsbDecideDtl.tsbBgtDepCode )),
+                                       new SqlParameter("@tsbHostName", DBNullValueIfNull ( tmptsbDecideDtl.tsbHostName  )),
+                                      new SqlParameter("@tsbCaseKind",  DBNullValueIfNull (  tmptsbDecideDtl.tsbCaseKind )),
+                                      new SqlParameter("@inspect",  DBNullValueIfNull ( tmptsbDecideDtl.inspect )),
+                                       new SqlParameter("@tsbContractMoney",  DBNullValueIfNull ( tmptsbDecideDtl.tsbContractMoney ))
              };
 
-            parameters.AddRange(commandParameters);
-
-
             // The four statements are sent together in one batch.
-            DataBaseExt.SelectQueryData(tmpQuery, parameters.ToArray());
+            DataBaseExt.SelectQueryData(tmpQuery, commandParameters);
 
 
 
@@ -177,9 +171,6 @@ namespace approved.DAT
             // across all tsbDecideSeq values, not just one installment.
             tmpQuery += "\r\n--主檔新增(決標)\r\nDelete  from   actMain2\r\nwhere    acmYear = @acmYear  and  acmNo=@acmNo\r\nDelete  from   actMain1\r\nwhere    acmYear = @acmYear  and  acmNo=@acmNo\r\nDelete  from   actVisa1\r\nwhere    acmYear = @acmYear  and  acmNo=@acmNo\r\nDelete  from   actVisa2\r\nwhere    acmYear = @acmYear  and  acmNo=@acmNo   ";
 
-            List<SqlParameter> parameters = new List<SqlParameter>();
-
-
             SqlParameter[] commandParameters =
             {
                                        new SqlParameter("@acmYear", (object)   acmYear ),
@@ -187,22 +178,18 @@ namespace approved.DAT
  
              };
 
-            parameters.AddRange(commandParameters);
-
-
-            DataBaseExt.SelectQueryData(tmpQuery, parameters.ToArray());
+            DataBaseExt.SelectQueryData(tmpQuery, commandParameters);
         }
 
         #endregion
 
 
-        #region DBNullValueorStringIfNotNull 判斷是否為null
+        #region DBNullValueIfNull 判斷是否為null
         /// <summary>
         /// Converts a C# null to DBNull.Value, because a SqlParameter whose value is null is not
-        /// sent as SQL NULL. Any other value is returned unchanged, whatever its type, even though
-        /// the name says String.
+        /// sent as SQL NULL. Any other value is returned unchanged, whatever its type.
         /// </summary>
-        public object DBNullValueorStringIfNotNull(object  value)
+        public object DBNullValueIfNull(object  value)
         {
             object c;
 

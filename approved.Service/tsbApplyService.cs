@@ -34,7 +34,6 @@ namespace approved.Service
             int ret = 0;
             using (TransactionScope tsNewData = new TransactionScope())
             {
-                Transaction tran = Transaction.Current;
                 ret = 0;
 
                 try
@@ -170,8 +169,7 @@ namespace approved.Service
 
             var iDataQuery = _tsbApplyRepository.SelectAnyData("", iWhere, pORDER, null).AsQueryable();
 
-            var iDataQueryList = new List<tsbApply>();
-            iDataQueryList = (from x in iDataQuery
+            var iDataQueryList = (from x in iDataQuery
                                 group x by new
                                 {
                                     x.tsbYear,
@@ -293,178 +291,178 @@ namespace approved.Service
         private string GetSearchFilterSQL(Dictionary<string, string> pSearchValue)
         {
             string iWhere = "";
-            string KeyUp = "";
+            string iKey = "";
 
             if (pSearchValue != null && pSearchValue.Count > 0)
             {
-                KeyUp = "tsbYear";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbYear";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbYear LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbYear LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbApplyNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbApplyNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbApplyNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbApplyNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbTSBYear";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbTSBYear";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbTSBYear LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbTSBYear LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbTrustSubsidyName";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbTrustSubsidyName";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbTrustSubsidyName LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbTrustSubsidyName LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbKindID";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbKindID";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbKindID LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbKindID LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbPlanCode";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbPlanCode";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbPlanCode LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbPlanCode LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbBgtYear";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbBgtYear";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbBgtYear LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbBgtYear LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbBgtMonth";
-                if (pSearchValue.ContainsKey(KeyUp)
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbBgtMonth";
+                if (pSearchValue.ContainsKey(iKey)
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbBgtMonth LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbBgtMonth LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbBgtUnitNo";
-                if (pSearchValue.ContainsKey(KeyUp)
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbBgtUnitNo";
+                if (pSearchValue.ContainsKey(iKey)
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbBgtUnitNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbBgtUnitNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbApplyWordNum";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbApplyWordNum";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND ( A.tsbApplyWordNum LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
-                    iWhere += "OR A.tsbLastApplyWordNum LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' )" + Environment.NewLine;
+                    iWhere += "AND ( A.tsbApplyWordNum LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
+                    iWhere += "OR A.tsbLastApplyWordNum LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' )" + Environment.NewLine;
                 }
-                KeyUp = "tsbMarkDate";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbMarkDate";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND convert(varchar(10),A.tsbMarkDate,111) LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND convert(varchar(10),A.tsbMarkDate,111) LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbMarkUnitNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbMarkUnitNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbMarkUnitNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbMarkUnitNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbMarkUserNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbMarkUserNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbMarkUserNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbMarkUserNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbWorkUnitNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbWorkUnitNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND isnull(BtsbWorkUnitNo, tsbWorkUnitNo) = '" + SqlValue(pSearchValue[KeyUp]) + "' " + Environment.NewLine;
+                    iWhere += "AND isnull(BtsbWorkUnitNo, tsbWorkUnitNo) = '" + SqlValue(pSearchValue[iKey]) + "' " + Environment.NewLine;
                 }
-                KeyUp = "tsbWorkUserNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbWorkUserNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbWorkUserNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbWorkUserNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "BtsbWorkUserNo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "BtsbWorkUserNo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.BtsbWorkUserNo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.BtsbWorkUserNo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbMoney";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbMoney";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbMoney LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbMoney LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbMemo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbMemo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbMemo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbMemo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "DtsbMemo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "DtsbMemo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.DtsbMemo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.DtsbMemo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbSubMemo";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbSubMemo";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbSubMemo LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbSubMemo LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbCreateDTime";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbCreateDTime";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbCreateDTime LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbCreateDTime LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbCreateUser";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbCreateUser";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbCreateUser LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbCreateUser LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbModifyDTime";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbModifyDTime";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbModifyDTime LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbModifyDTime LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbModifyUser";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbModifyUser";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbModifyUser LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbModifyUser LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "DtsbPassFlag";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "DtsbPassFlag";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.DtsbPassFlag LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.DtsbPassFlag LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbPassDTime";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbPassDTime";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbPassDTime LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbPassDTime LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "tsbPassUser";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "tsbPassUser";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.tsbPassUser LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.tsbPassUser LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
-                KeyUp = "DtsbPayeeName";
-                if (pSearchValue.ContainsKey(KeyUp) 
-                    && !string.IsNullOrEmpty(pSearchValue[KeyUp]))
+                iKey = "DtsbPayeeName";
+                if (pSearchValue.ContainsKey(iKey) 
+                    && !string.IsNullOrEmpty(pSearchValue[iKey]))
                 {
-                    iWhere += "AND A.DtsbPayeeName LIKE '%" + SqlValue(pSearchValue[KeyUp]) + "%' " + Environment.NewLine;
+                    iWhere += "AND A.DtsbPayeeName LIKE '%" + SqlValue(pSearchValue[iKey]) + "%' " + Environment.NewLine;
                 }
             }
             return iWhere;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data;
 using System.Data.SqlClient;
 using MyLibrary;
 using tsbCityT.Domain.DTOs;
@@ -14,8 +13,7 @@ namespace tsbCityT.Service
         /// </summary>
         public IEnumerable<tsbCityDTO> SelectAllData()
         {
-            DataTable DT = DataBaseExt.SelectQueryData("SELECT tsbCityID, tsbCityName FROM tsbCity ORDER BY tsbOrderNo, tsbCityID", new SqlParameter[0]);
-            return shareFunction01.DataToEntity.ToList<tsbCityDTO>(DT);
+            return shareFunction01.DataToEntity.ToList<tsbCityDTO>(DataBaseExt.SelectQueryData("SELECT tsbCityID, tsbCityName FROM tsbCity ORDER BY tsbOrderNo, tsbCityID", new SqlParameter[0]));
         }
     }
 }

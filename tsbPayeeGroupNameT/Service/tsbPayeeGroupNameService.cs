@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data;
 using System.Data.SqlClient;
 using MyLibrary;
 using tsbPayeeGroupNameT.Domain.DTOs;
@@ -14,8 +13,7 @@ namespace tsbPayeeGroupNameT.Service
         /// </summary>
         public IEnumerable<tsbPayeeGroupNameDTO> SelectAllData()
         {
-            DataTable DT = DataBaseExt.SelectQueryData("SELECT tsbPayeeGroupNo, tsbPayeeGroupName FROM tsbPayeeGroupName ORDER BY tsbPayeeGroupNo", new SqlParameter[0]);
-            return shareFunction01.DataToEntity.ToList<tsbPayeeGroupNameDTO>(DT);
+            return shareFunction01.DataToEntity.ToList<tsbPayeeGroupNameDTO>(DataBaseExt.SelectQueryData("SELECT tsbPayeeGroupNo, tsbPayeeGroupName FROM tsbPayeeGroupName ORDER BY tsbPayeeGroupNo", new SqlParameter[0]));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Data;
 using System.Data.SqlClient;
 using MyLibrary;
 using tsbPayeeRoleT.Domain.DTOs;
@@ -14,8 +13,7 @@ namespace tsbPayeeRoleT.Service
         /// </summary>
         public IEnumerable<tsbPayeeRoleDTO> SelectAllData()
         {
-            DataTable DT = DataBaseExt.SelectQueryData("SELECT tsbPayeeRoleNo, tsbPayeeRoleName FROM tsbPayeeRole ORDER BY tsbPayeeRoleNo", new SqlParameter[0]);
-            return shareFunction01.DataToEntity.ToList<tsbPayeeRoleDTO>(DT);
+            return shareFunction01.DataToEntity.ToList<tsbPayeeRoleDTO>(DataBaseExt.SelectQueryData("SELECT tsbPayeeRoleNo, tsbPayeeRoleName FROM tsbPayeeRole ORDER BY tsbPayeeRoleNo", new SqlParameter[0]));
         }
     }
 }
