@@ -1,5 +1,5 @@
--- ==== approved (003/004) ====
--- Tables and columns the SQL of 003_approvedDAT and 004_approvedRepository reads or writes (MariaDB, run into database dbo).
+-- ==== approved (approved.DAT, approved.Repository) ====
+-- Tables and columns the SQL of approved.DAT and approved.Repository reads or writes (MariaDB, run into database dbo).
 -- Text columns are varchar (server default utf8mb4): MariaDB makes nvarchar utf8mb3, which SQL Server's nvarchar is not.
 
 CREATE TABLE tsbApply (

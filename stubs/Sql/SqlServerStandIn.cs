@@ -286,17 +286,16 @@ namespace Stubs
             for (int i = 0; i < st.Count; i++)
             {
                 Tok t = st[i];
-                int next = NextWord(st, i);
+                int next = NextNonSpace(st, i);
                 if (t.Is("TOP") && next >= 0 && st[next].Kind == Kind.Num)
                 {
                     // SELECT TOP n ... becomes SELECT ... LIMIT n at the end of that SELECT; TOP 100 PERCENT goes.
                     string count = st[next].Text;
-                    int percent = NextWord(st, next);
+                    int percent = NextNonSpace(st, next);
                     bool isPercent = percent >= 0 && st[percent].Is("PERCENT");
                     List<Tok> tail = st.Skip((isPercent ? percent : next) + 1).ToList();
                     int close = CloseOf(tail);
-                    List<Tok> inner = Expr(tail.Take(close).ToList());
-                    res.AddRange(inner);
+                    res.AddRange(Expr(tail.Take(close).ToList()));
                     if (!isPercent)
                         res.Add(new Tok(Kind.Word, " LIMIT " + count + " "));
                     res.AddRange(Expr(tail.Skip(close).ToList()));
@@ -324,7 +323,7 @@ namespace Stubs
             return res;
         }
 
-        private static int NextWord(List<Tok> st, int i)
+        private static int NextNonSpace(List<Tok> st, int i)
         {
             for (int j = i + 1; j < st.Count; j++)
                 if (st[j].Kind != Kind.Space) return j;

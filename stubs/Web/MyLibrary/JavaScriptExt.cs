@@ -1,5 +1,7 @@
-// Stand-in for the organisation library MyLibrary.JavaScriptExt (client alerts registered on the current page).
+// Stand-in for the organisation library MyLibrary.JavaScriptExt (client alerts and named scripts registered on the current page).
 using System;
+using System.Web;
+using System.Web.UI;
 
 namespace MyLibrary
 {
@@ -9,6 +11,13 @@ namespace MyLibrary
         public static void Alert(string pMessage)
         {
             RegisterStartupJS("alert" + Guid.NewGuid().ToString("N"), "alert(" + ToolsFun.WebMsgFun.JsString(pMessage) + ");");
+        }
+
+        /// <summary>頁面載入後執行的程式碼 (同名只登錄一次)</summary>
+        public static void RegisterStartupJS(string pKey, string pScript)
+        {
+            Page page = HttpContext.Current.CurrentHandler as Page;
+            page.ClientScript.RegisterStartupScript(typeof(JavaScriptExt), pKey, pScript, true);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the organisation library MyLibrary.WebControlExt (read/write web controls by ID; dictionary keys are the control IDs without their three-letter prefix, e.g. txttsbApplyWordNum -> tsbApplyWordNum).
+// Stand-in for the organisation library MyLibrary.WebControlExt (read/write web controls by ID, enable all inputs, show or hide one control; dictionary keys are the control IDs without their three-letter prefix, e.g. txttsbApplyWordNum -> tsbApplyWordNum).
 using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -113,6 +113,34 @@ namespace MyLibrary
                 ((HyperLink)pItem).Text = pValue;
             else if (pItem is ITextControl)
                 ((ITextControl)pItem).Text = pValue;
+        }
+
+        /// <summary>設定容器內所有輸入控制項與按鈕可否輸入</summary>
+        public static void SetControlsEnable(this Control pParent, bool pEnable)
+        {
+            foreach (Control item in pParent.Controls)
+            {
+                if (item is WebControl && (item is IPostBackDataHandler || item is IButtonControl))
+                    ((WebControl)item).Enabled = pEnable;
+                else if (item is HtmlInputControl)
+                    ((HtmlInputControl)item).Disabled = !pEnable;
+                SetControlsEnable(item, pEnable);
+            }
+        }
+
+        /// <summary>設定單一控制項是否顯示</summary>
+        public static void SetControlVisible(this Control pParent, string pID, bool pVisible)
+        {
+            Control item = FindControlById(pParent, pID);
+            if (item != null)
+                item.Visible = pVisible;
+        }
+
+        /// <summary>讀取單一控制項的值 (沒有該控制項時為 null)</summary>
+        public static string GetControlValue(this Control pParent, string pID, EnumExt.ControlValueType pType)
+        {
+            ITextControl item = FindControlById(pParent, pID) as ITextControl;
+            return item == null ? null : item.Text;
         }
     }
 }
