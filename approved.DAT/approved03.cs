@@ -102,7 +102,7 @@ namespace approved.DAT
 
 
 
-            // Every DTO field goes through DBNullValueIfNull, so null properties reach
+            // Every field of the line goes through DBNullValueIfNull, so null properties reach
             // SQL as NULL. Some of these parameters are bound but never referenced by the query
             // text.
             SqlParameter[] commandParameters =
